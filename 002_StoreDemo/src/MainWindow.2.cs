@@ -35,7 +35,7 @@ namespace StoreDemo
 				this.scaleTimer.Tick -= new EventHandler(Video_NextLimitTimer_Tick);
 				this.scaleTimer = null;
 				this.MEVideo.Visibility = System.Windows.Visibility.Visible;
-				this.MEVideo.Source = new Uri(this.VideoList[this.currentImage], UriKind.Relative);
+				this.MEVideo.Source = new Uri(this.VideoList[this.currentImage], UriKind.Absolute);
 				// The idle timer is stopped while a video plays, and the flag records that it is
 				// not running.
 				this.lunchTimer.Stop();
@@ -509,6 +509,373 @@ namespace StoreDemo
 		}
 		#endregion
 
+		//////////////////////////////////////////////////////////////////////////ACCESSORIES Function
+		#region ACCESSORIES Function
+		/// <summary>
+		/// The accessories page pages its selected items the way the related-models page does, and shows
+		/// each item's title as well.
+		/// </summary>
+		private void Image5_Click()
+		{
+			Setfiles.setSelectedImageList(MainWindow.AccessoriesImageList, MainWindow.AccessoriesImageTitle, MainWindow.AccessoriesImageDescription, MainWindow.ProgramDataPath + "/data/images/Accessories/", "//accessories_image_title", "//accessories_image_description", "//accessories_image_selected");
+			Setfiles.setDescription2(MainWindow.AccessoriesImageDescription2, MainWindow.ProgramDataPath + "/data/images/Accessories/", "//accessories_image_sub_description", "//accessories_image_selected");
+			
+			BaseGrid.Visibility = System.Windows.Visibility.Hidden;
+			AccessoriesGrid.Visibility = System.Windows.Visibility.Visible;
+
+			this.countAC = AccessoriesImageList.Count;
+			if (AccessoriesImageTitle.Count != 0)
+			{
+				
+				TAImageTitle.Text = AccessoriesImageTitle[0];
+				TAImageDescription.Text = AccessoriesImageDescription[0];
+				TAImageDescription2.Text = AccessoriesImageDescription2[0];
+				
+
+			}
+			FCurrentImage = 0;
+
+			GVAccessoriesGrid.Width = SystemParameters.PrimaryScreenWidth * countAC;
+			GVAccessoriesGrid.Margin = new Thickness(0, GVAccessoriesGrid.Margin.Top, GVAccessoriesGrid.Margin.Right, GVAccessoriesGrid.Margin.Bottom);
+
+			AccessoriesImages = new Image[countAC];
+			AccessoriesButtons = new Button[countAC];
+
+			TAImageTitle.MouseDown += RelatedGridImages_MouseDown;
+			TAImageTitle.MouseUp += RelatedGridImages_MouseUp;
+			TAImageTitle.MouseMove += AccessoriesImages_MouseMove;
+			TAImageDescription.MouseDown += RelatedGridImages_MouseDown;
+			TAImageDescription.MouseUp += RelatedGridImages_MouseUp;
+			TAImageDescription.MouseMove += AccessoriesImages_MouseMove;
+
+			for (int i = 0; i < countAC; i++)
+			{
+				AccessoriesImages[i] = new Image();
+				AccessoriesImages[i].Stretch = System.Windows.Media.Stretch.Fill;
+				AccessoriesImages[i].HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+				AccessoriesImages[i].Source = new BitmapImage(new Uri(AccessoriesImageList[i], UriKind.Absolute));
+				AccessoriesImages[i].Width = SystemParameters.PrimaryScreenWidth;
+				AccessoriesImages[i].Height = GVAccessoriesGrid.Height;
+				AccessoriesImages[i].Margin = new Thickness(SystemParameters.PrimaryScreenWidth * i, 0, 0, 0);
+				AccessoriesImages[i].Visibility = Visibility.Visible;
+				AccessoriesImages[i].MouseDown += RelatedGridImages_MouseDown;
+				AccessoriesImages[i].MouseUp += RelatedGridImages_MouseUp;
+				AccessoriesImages[i].MouseMove += AccessoriesImages_MouseMove;
+				GVAccessoriesGrid.Children.Add(AccessoriesImages[i]);
+
+				double sta = SystemParameters.PrimaryScreenWidth / 2 - ((24 * countAC * sw) + (20 * (countAC - 1) * sw)) / 2;
+
+				AccessoriesButtons[i] = new Button();
+				AccessoriesButtons[i].Focusable = false;
+				AccessoriesButtons[i].HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+				AccessoriesButtons[i].VerticalAlignment = System.Windows.VerticalAlignment.Top;
+				AccessoriesButtons[i].BorderThickness = new Thickness(0);
+				AccessoriesButtons[i].Width = 24 * sw;
+				AccessoriesButtons[i].Height = 24 * sw;
+				AccessoriesButtons[i].Style = FindResource("nullButton") as Style;
+				ImageBrush temp = new ImageBrush();
+				temp.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Resources/Images/dot_normal.png", UriKind.Absolute));
+				temp.Stretch = Stretch.Fill;
+				AccessoriesButtons[i].Background = temp;
+				AccessoriesButtons[i].Margin = new Thickness(sta + (i * (24 + 20) * sw), 720 * sh, 0, 0);
+				AccessoriesButtons[i].Click += AccessoriesButtons_Click;
+				AccessoriesGrid.Children.Add(AccessoriesButtons[i]);
+			}
+			setFeatureButtons(FCurrentImage, AccessoriesButtons);
+			
+
+		}
+
+		private void AccessoriesButtons_Click(object sender, RoutedEventArgs e)
+		{
+			if (isMove)
+			{
+				return;
+			}
+
+			isMove = true;
+
+			int toCount = -1;
+
+			for (int i = 0; i < this.countAC; i++)
+			{
+				if (sender == this.AccessoriesButtons[i])
+				{
+					toCount = i;
+					break;
+				}
+			}
+
+			this.movecount = toCount - FCurrentImage;
+
+			this.FCurrentImage = toCount;
+
+			if (this.movecount < 0)
+			{
+				this.scaleTimer = new DispatcherTimer();
+				this.scaleTimer.Tick += new System.EventHandler(Accessories_ButtonMoveLastTimer_Tick);
+				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+				this.scaleTimer.Start();
+			}
+			else if (this.movecount > 0)
+			{
+				this.scaleTimer = new DispatcherTimer();
+				this.scaleTimer.Tick += new System.EventHandler(Accessories_ButtonMoveNextTimer_Tick);
+				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+				this.scaleTimer.Start();
+			}
+
+			
+
+			TAImageTitle.Text = AccessoriesImageTitle[FCurrentImage];
+			TAImageDescription.Text = AccessoriesImageDescription[FCurrentImage];
+			TAImageDescription2.Text = AccessoriesImageDescription2[FCurrentImage];
+			
+			setFeatureButtons(FCurrentImage, AccessoriesButtons);
+		}
+
+		private void Accessories_ButtonMoveLastTimer_Tick(object sender, EventArgs e)
+		{
+			this.GVAccessoriesGrid.Margin = new Thickness( this.GVAccessoriesGrid.Margin.Left + this.speedf * Math.Abs(movecount), this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+			if (this.GVAccessoriesGrid.Margin.Left > -1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth)
+			{
+				this.GVAccessoriesGrid.Margin = new Thickness(-1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+				this.scaleTimer.Stop();
+				this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+				this.scaleTimer = null;
+
+				this.isMove = false;
+			}
+		}
+
+		private void Accessories_ButtonMoveNextTimer_Tick(object sender, EventArgs e)
+		{
+			this.GVAccessoriesGrid.Margin = new Thickness(this.GVAccessoriesGrid.Margin.Left - this.speedf  * Math.Abs(movecount), this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+			if (this.GVAccessoriesGrid.Margin.Left < -1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth)
+			{
+				this.GVAccessoriesGrid.Margin = new Thickness(-1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+				this.scaleTimer.Stop();
+				this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+				this.scaleTimer = null;
+
+				this.isMove = false;
+			}
+		}
+
+		private void AccessoriesImages_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
+		{
+			if (this.isclicking)
+			{
+				this.mouseLocation = e.MouseDevice.GetPosition(this);
+				if (this.currentLocation.X - this.mouseLocation.X > 60.0)
+				{
+					if (this.isMove)
+					{
+						return;
+					}
+
+					if (this.FCurrentImage == countAC - 1)
+					{
+						this.isMove = true;
+						this.LimitCount = 0;
+						this.LimitDirect = 0;
+						this.scaleTimer = new DispatcherTimer();
+						this.scaleTimer.Tick += new System.EventHandler(Accessories_NextLimitTimer_Tick);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Start();
+
+						this.isclicking = false;
+
+						return;
+					}
+					else
+					{
+						this.isMove = true;
+						this.FCurrentImage = this.FCurrentImage + 1;
+						
+						TAImageTitle.Text = AccessoriesImageTitle[FCurrentImage];
+						TAImageDescription.Text = AccessoriesImageDescription[FCurrentImage];
+						TAImageDescription2.Text = AccessoriesImageDescription2[FCurrentImage];
+						if (this.scaleTimer != null)
+						{
+							this.scaleTimer.Stop();
+							this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+							this.scaleTimer = null;
+						}
+						this.scaleTimer = new DispatcherTimer();
+						this.scaleTimer.Tick += new System.EventHandler(AccessoriesImages_NextTimer_Tick);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Start();
+
+						this.isclicking = false;
+					}
+					
+					setFeatureButtons(FCurrentImage, AccessoriesButtons);
+				}
+
+				if (this.currentLocation.X - this.mouseLocation.X < -60.0)
+				{
+					if (this.isMove)
+					{
+						return;
+					}
+
+					if (this.FCurrentImage == 0)
+					{
+						this.isMove = true;
+						this.LimitCount = 0;
+						this.LimitDirect = 0;
+						this.scaleTimer = new DispatcherTimer();
+						this.scaleTimer.Tick += new System.EventHandler(Accessories_LastLimitTimer_Tick);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Start();
+
+						this.isclicking = false;
+
+						return;
+					}
+					else
+					{
+						this.isMove = true;
+						this.FCurrentImage = this.FCurrentImage - 1;
+						
+						TAImageTitle.Text = AccessoriesImageTitle[FCurrentImage];
+						TAImageDescription.Text = AccessoriesImageDescription[FCurrentImage];
+						TAImageDescription2.Text = AccessoriesImageDescription2[FCurrentImage];
+						if (this.scaleTimer != null)
+						{
+							this.scaleTimer.Stop();
+							this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+							this.scaleTimer = null;
+						}
+						this.scaleTimer = new DispatcherTimer();
+						this.scaleTimer.Tick += new System.EventHandler(AccessoriesImages_LastTimer_Tick);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Start();
+
+						this.isclicking = false;
+					}
+
+					setFeatureButtons(FCurrentImage, AccessoriesButtons);
+				}
+			}
+		}
+
+		private void Accessories_LastLimitTimer_Tick(object sender, EventArgs e)
+		{
+			if (LimitDirect == 0)
+			{
+				if (LimitCount < 6)
+				{
+					GVAccessoriesGrid.Margin = new Thickness(GVAccessoriesGrid.Margin.Left + speedf/4, GVAccessoriesGrid.Margin.Top, GVAccessoriesGrid.Margin.Right, GVAccessoriesGrid.Margin.Bottom);
+					LimitCount++;
+				}
+					
+				if (LimitCount >= 6)
+				{
+					LimitDirect = 1;
+					LimitCount = 0;
+				}
+			}
+			else
+			{
+				if (LimitCount < 6)
+				{
+					GVAccessoriesGrid.Margin = new Thickness(GVAccessoriesGrid.Margin.Left - speedf/4, GVAccessoriesGrid.Margin.Top, GVAccessoriesGrid.Margin.Right, GVAccessoriesGrid.Margin.Bottom);
+					LimitCount++;
+				}
+					
+				if (LimitCount >= 6)
+				{
+					this.scaleTimer.Stop();
+					this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+					this.scaleTimer = null;
+
+					isMove = false;
+				}
+			}
+		}
+
+		private void Accessories_NextLimitTimer_Tick(object sender, EventArgs e)
+		{
+			if (LimitDirect == 0)
+			{
+				if (LimitCount < 6)
+				{
+					GVAccessoriesGrid.Margin = new Thickness(GVAccessoriesGrid.Margin.Left - speedf/4, GVAccessoriesGrid.Margin.Top, GVAccessoriesGrid.Margin.Right, GVAccessoriesGrid.Margin.Bottom);
+					LimitCount++;
+				}
+
+				if (LimitCount >= 6)
+				{
+					LimitDirect = 1;
+					LimitCount = 0;
+				}
+			}
+			else
+			{
+				if (LimitCount < 6)
+				{
+					GVAccessoriesGrid.Margin = new Thickness(GVAccessoriesGrid.Margin.Left + speedf/4, GVAccessoriesGrid.Margin.Top, GVAccessoriesGrid.Margin.Right, GVAccessoriesGrid.Margin.Bottom);
+					LimitCount++;
+				}
+
+				if (LimitCount >= 6)
+				{
+					this.scaleTimer.Stop();
+					this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+					this.scaleTimer = null;
+
+					isMove = false;
+				}
+			}
+		}
+
+		private void AccessoriesImages_NextTimer_Tick(object sender, EventArgs e)
+		{
+			this.GVAccessoriesGrid.Margin = new Thickness(this.GVAccessoriesGrid.Margin.Left - this.speedf, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+			
+			if (this.GVAccessoriesGrid.Margin.Left < -1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth)
+			{
+				this.GVAccessoriesGrid.Margin = new Thickness(-1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+				this.scaleTimer.Stop();
+				this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+				this.scaleTimer = null;
+
+				this.isMove = false;
+			}
+		}
+
+		private void AccessoriesImages_LastTimer_Tick(object sender, EventArgs e)
+		{
+			this.GVAccessoriesGrid.Margin = new Thickness(this.GVAccessoriesGrid.Margin.Left + this.speedf, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+			if (this.GVAccessoriesGrid.Margin.Left > -1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth)
+			{
+				this.GVAccessoriesGrid.Margin = new Thickness(-1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
+				this.scaleTimer.Stop();
+				this.scaleTimer.Tick -= new System.EventHandler(Video_NextLimitTimer_Tick);
+				this.scaleTimer = null;
+
+				this.isMove = false;
+			}
+		}
+
+		private void BABack_Click(object sender, RoutedEventArgs e)
+		{
+			AccessoriesGrid.Visibility = System.Windows.Visibility.Hidden;
+			BaseGrid.Visibility = System.Windows.Visibility.Visible;
+
+			if (this.AccessoriesButtons != null)
+			{
+				for (int i = 0; i < this.countAC; i++)
+				{
+					this.AccessoriesGrid.Children.Remove(this.AccessoriesButtons[i]);
+				}
+			}
+			this.GVAccessoriesGrid.Children.Clear();
+		}
+		#endregion
+
 		//////////////////////////////////////////////////////////////////////////BIGLIVE Function
 		#region BIGLIVE Function
 		private void image4Timer_B_Tick(object sender, EventArgs e)
@@ -528,7 +895,7 @@ namespace StoreDemo
 				this.scaleTimer.Tick -= new EventHandler(Video_NextLimitTimer_Tick);
 				this.scaleTimer = null;
 				this.MEVideo.Visibility = System.Windows.Visibility.Visible;
-				this.MEVideo.Source = new Uri(this.VideoList[this.currentImage], UriKind.Relative);
+				this.MEVideo.Source = new Uri(this.VideoList[this.currentImage], UriKind.Absolute);
 				this.lunchTimer.Stop();
 				this.isLunchTimerStart = false;
 				this.MEVideo.Play();
@@ -571,6 +938,23 @@ namespace StoreDemo
 			{
 				this.lunchTimer.Start();
 				this.isLunchTimerStart = true;
+			}
+			// An attract video plays over the home page; its tile shrinks back.
+			if (this.BaseGrid.Visibility == System.Windows.Visibility.Visible)
+			{
+				this.startImageTimer(new EventHandler[] { image1Timer_S_Tick, image2Timer_S_Tick, image3Timer_S_Tick, image4Timer_S_Tick });
+			}
+		}
+
+		/// <summary>
+		/// An attract video that ends is stopped as a touch stops it; the videos page's own playback
+		/// keeps playing to its end.
+		/// </summary>
+		private void MEVideo_MediaEnded(object sender, RoutedEventArgs e)
+		{
+			if (this.BaseGrid.Visibility == System.Windows.Visibility.Visible)
+			{
+				MEVideo_MouseDown(sender, null);
 			}
 		}
 		#endregion

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Management;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Windows.Interop;
 
 namespace StoreDemo

@@ -7,8 +7,6 @@ using System.Runtime.InteropServices;   //DllImport
 using Microsoft.Win32;
 using System.IO;
 using System.Net.NetworkInformation;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Management;
 
 namespace StoreDemo
@@ -581,7 +579,7 @@ namespace StoreDemo
                 scaleTimer = null;
 
                 MEVideo.Visibility = System.Windows.Visibility.Visible;
-                MEVideo.Source = new Uri(VideoList[currentImage], UriKind.Relative);
+                MEVideo.Source = new Uri(VideoList[currentImage], UriKind.Absolute);
                 // The launch timer is stopped before playback so it does not fire while the video
                 // is playing. isLunchTimerStart records that it has been stopped.
                 lunchTimer.Stop();

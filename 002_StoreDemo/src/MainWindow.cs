@@ -113,7 +113,7 @@ namespace StoreDemo {
                 scaleTimer = null;
                 MEVideo.Visibility = System.Windows.Visibility.Visible;
                 // The video picked here is indexed by currentImage, not GVCurrent.
-                MEVideo.Source = new System.Uri(VideoList[currentImage], UriKind.Relative);
+                MEVideo.Source = new System.Uri(VideoList[currentImage], UriKind.Absolute);
                 // The launch timer is stopped before playback, and the flag is kept in step with
                 // it.
                 lunchTimer.Stop();
@@ -606,7 +606,7 @@ namespace StoreDemo {
                 isLunchTimerStart = false;
             }
             MEVideo.Visibility = System.Windows.Visibility.Visible;
-            MEVideo.Source = new System.Uri(VideoList[GVCurrent], UriKind.Relative);
+            MEVideo.Source = new System.Uri(VideoList[GVCurrent], UriKind.Absolute);
             MEVideo.Play();
 
             // Subtitles come from the folder numbered GVCurrent + 1. The file for the current

@@ -14,7 +14,7 @@ using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using System.Management;
 using System.Diagnostics;
-using AppVisibilityNotifyLib_x86;
+using AppVisibilityNotifyLib;
 
 
 namespace StoreDemo
@@ -830,6 +830,8 @@ namespace StoreDemo
                     // gigabytes. For example, 16,777,216 KB becomes 16 GB, and 8,300,000 KB rounds
                     // to 8 GB.
                     sw.WriteLine("Memory: " + Math.Round(double.Parse(os_ram) / (1024 * 1024), 0) + " GB");
+                    // Fourth line, within the five that the spec page reads.
+                    sw.WriteLine("Disk Size: " + GetDeveiceSize() + " GB");
 
 
 

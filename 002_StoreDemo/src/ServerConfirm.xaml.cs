@@ -15,6 +15,7 @@ namespace StoreDemo {
             this.Topmost = true;
             // Resets the creation flag however the window closes, so a new one can be opened.
             this.Closed += ServerConfirm_Closed;
+            initUI();
 
             TSN_Content.Text = MainWindow.GetSNCode();
             TMAC_Content.Text = MainWindow.GetMacAddress();

@@ -13,7 +13,6 @@ using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Globalization;
 using System.Timers;
-using NotifyVisibilityWindowsHandle;
 
 
 
@@ -367,6 +366,7 @@ namespace StoreDemo
             SetUI.setUIElement(GRelated);
             SetUI.setUIElement(BASelectAll);
             SetUI.setUIElement(BRSelectAll);
+            SetUI.setUIElement(BShutdown);
 
 
         }
