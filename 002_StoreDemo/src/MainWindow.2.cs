@@ -519,19 +519,16 @@ namespace StoreDemo
 		{
 			Setfiles.setSelectedImageList(MainWindow.AccessoriesImageList, MainWindow.AccessoriesImageTitle, MainWindow.AccessoriesImageDescription, MainWindow.ProgramDataPath + "/data/images/Accessories/", "//accessories_image_title", "//accessories_image_description", "//accessories_image_selected");
 			Setfiles.setDescription2(MainWindow.AccessoriesImageDescription2, MainWindow.ProgramDataPath + "/data/images/Accessories/", "//accessories_image_sub_description", "//accessories_image_selected");
-			
+
 			BaseGrid.Visibility = System.Windows.Visibility.Hidden;
 			AccessoriesGrid.Visibility = System.Windows.Visibility.Visible;
 
 			this.countAC = AccessoriesImageList.Count;
 			if (AccessoriesImageTitle.Count != 0)
 			{
-				
 				TAImageTitle.Text = AccessoriesImageTitle[0];
 				TAImageDescription.Text = AccessoriesImageDescription[0];
 				TAImageDescription2.Text = AccessoriesImageDescription2[0];
-				
-
 			}
 			FCurrentImage = 0;
 
@@ -582,8 +579,6 @@ namespace StoreDemo
 				AccessoriesGrid.Children.Add(AccessoriesButtons[i]);
 			}
 			setFeatureButtons(FCurrentImage, AccessoriesButtons);
-			
-
 		}
 
 		private void AccessoriesButtons_Click(object sender, RoutedEventArgs e)
@@ -625,12 +620,10 @@ namespace StoreDemo
 				this.scaleTimer.Start();
 			}
 
-			
-
 			TAImageTitle.Text = AccessoriesImageTitle[FCurrentImage];
 			TAImageDescription.Text = AccessoriesImageDescription[FCurrentImage];
 			TAImageDescription2.Text = AccessoriesImageDescription2[FCurrentImage];
-			
+
 			setFeatureButtons(FCurrentImage, AccessoriesButtons);
 		}
 
@@ -692,7 +685,7 @@ namespace StoreDemo
 					{
 						this.isMove = true;
 						this.FCurrentImage = this.FCurrentImage + 1;
-						
+
 						TAImageTitle.Text = AccessoriesImageTitle[FCurrentImage];
 						TAImageDescription.Text = AccessoriesImageDescription[FCurrentImage];
 						TAImageDescription2.Text = AccessoriesImageDescription2[FCurrentImage];
@@ -709,7 +702,7 @@ namespace StoreDemo
 
 						this.isclicking = false;
 					}
-					
+
 					setFeatureButtons(FCurrentImage, AccessoriesButtons);
 				}
 
@@ -738,7 +731,7 @@ namespace StoreDemo
 					{
 						this.isMove = true;
 						this.FCurrentImage = this.FCurrentImage - 1;
-						
+
 						TAImageTitle.Text = AccessoriesImageTitle[FCurrentImage];
 						TAImageDescription.Text = AccessoriesImageDescription[FCurrentImage];
 						TAImageDescription2.Text = AccessoriesImageDescription2[FCurrentImage];
@@ -770,7 +763,7 @@ namespace StoreDemo
 					GVAccessoriesGrid.Margin = new Thickness(GVAccessoriesGrid.Margin.Left + speedf/4, GVAccessoriesGrid.Margin.Top, GVAccessoriesGrid.Margin.Right, GVAccessoriesGrid.Margin.Bottom);
 					LimitCount++;
 				}
-					
+
 				if (LimitCount >= 6)
 				{
 					LimitDirect = 1;
@@ -784,7 +777,7 @@ namespace StoreDemo
 					GVAccessoriesGrid.Margin = new Thickness(GVAccessoriesGrid.Margin.Left - speedf/4, GVAccessoriesGrid.Margin.Top, GVAccessoriesGrid.Margin.Right, GVAccessoriesGrid.Margin.Bottom);
 					LimitCount++;
 				}
-					
+
 				if (LimitCount >= 6)
 				{
 					this.scaleTimer.Stop();
@@ -834,7 +827,7 @@ namespace StoreDemo
 		private void AccessoriesImages_NextTimer_Tick(object sender, EventArgs e)
 		{
 			this.GVAccessoriesGrid.Margin = new Thickness(this.GVAccessoriesGrid.Margin.Left - this.speedf, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
-			
+
 			if (this.GVAccessoriesGrid.Margin.Left < -1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth)
 			{
 				this.GVAccessoriesGrid.Margin = new Thickness(-1 * this.FCurrentImage * SystemParameters.PrimaryScreenWidth, this.GVAccessoriesGrid.Margin.Top, this.GVAccessoriesGrid.Margin.Right, this.GVAccessoriesGrid.Margin.Bottom);
@@ -947,8 +940,8 @@ namespace StoreDemo
 		}
 
 		/// <summary>
-		/// An attract video that ends is stopped as a touch stops it; the videos page's own playback
-		/// keeps playing to its end.
+		/// An attract video that ends is stopped as a touch stops it; the end of the videos page's own
+		/// playback changes nothing.
 		/// </summary>
 		private void MEVideo_MediaEnded(object sender, RoutedEventArgs e)
 		{

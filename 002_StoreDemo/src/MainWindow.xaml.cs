@@ -801,7 +801,7 @@ namespace StoreDemo
         }
 
         /// <summary>
-        /// The file is overwritten with OS name, processor, rounded memory and video adapters. If
+        /// The file is overwritten with OS name, processor, rounded memory, disk size and video adapters. If
         /// any WMI query finds no object, First() throws. The error then shows in a message box,
         /// and the file keeps only the lines written before the failure.
         /// </summary>
