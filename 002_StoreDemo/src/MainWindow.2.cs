@@ -505,7 +505,7 @@ namespace StoreDemo
 					this.RelatedGrid.Children.Remove(this.RelatedGridButtons[i]);
 				}
 			}
-			this.GVFeature.Children.Clear();
+			this.GVRelatedGrid.Children.Clear();
 		}
 		#endregion
 

@@ -156,12 +156,12 @@ namespace StoreDemo
         }
 
         /// <summary>
-        /// While the home page shows and nothing plays, the next tile grows into its video; the
+        /// While the window and its home page show and nothing plays, the next tile grows into its video; the
         /// other tiles are hidden until it shrinks back.
         /// </summary>
         private void lunchTimer_Tick(object sender, EventArgs e)
         {
-            if (BaseGrid.Visibility != Visibility.Visible || isplay || VideoList.Count == 0)
+            if (!IsVisible || BaseGrid.Visibility != Visibility.Visible || isplay || VideoList.Count == 0)
             {
                 return;
             }

@@ -416,7 +416,7 @@ namespace StoreDemo
                         }
                     }
 
-                    GVFeature.Children.Clear();
+                    GVRelatedGrid.Children.Clear();
                 }
 
                 if (e.Key.ToString().ToLower().Equals("left"))
