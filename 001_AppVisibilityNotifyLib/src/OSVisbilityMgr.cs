@@ -81,14 +81,15 @@ namespace AppVisibilityNotifyLib
         }
 
         /// <summary>
-        /// Sets the quit flag and closes the wake-up event. The notifier itself is left in place,
-        /// so IsOpened stays true.
+        /// Sets the quit flag, wakes the worker so that it sees the flag, and closes the wake-up
+        /// event. The notifier itself is left in place, so IsOpened stays true.
         /// </summary>
         private void StopNotifyThread()
         {
             threadQuit_ = true;
             if (notifyHandle_ != null)
             {
+                notifyHandle_.Set();
                 notifyHandle_.Close();
                 notifyHandle_ = null;
             }
@@ -122,6 +123,7 @@ namespace AppVisibilityNotifyLib
                 // The event must exist before the worker starts, because the worker waits on it
                 // right away.
                 notifyHandle_ = new AutoResetEvent(false);
+                threadQuit_ = false;
                 Thread t = new Thread(new ThreadStart(thread_input));
                 _thread = t;
                 // Background thread, so a loop still waiting on the event does not keep the
@@ -154,8 +156,6 @@ namespace AppVisibilityNotifyLib
 
         private void thread_input()
         {
-            threadQuit_ = false;
-
             AutoResetEvent sleepHandle = new AutoResetEvent(false);
 
             if (!threadQuit_)
@@ -169,7 +169,7 @@ namespace AppVisibilityNotifyLib
                     // changes, such as an app hiding while the start screen shows, can both land
                     // before the state is read.
                     sleepHandle.WaitOne(15);
-                    if (_osVisibilityChangedCallback != null )
+                    if (_osVisibilityChangedCallback != null && !threadQuit_)
                     {
                         // The callback runs on its own background thread, so a slow handler does
                         // not hold up the next wait.
@@ -242,6 +242,12 @@ namespace AppVisibilityNotifyLib
             if (disposing)
             {
                 GC.SuppressFinalize(this);
+                // The notifier goes first, so no change reaches the handlers once the event is
+                // closed.
+                if (notifier_ != null)
+                {
+                    notifier_.Dispose();
+                }
                 StopNotifyThread();
             }
             else

@@ -202,6 +202,11 @@ namespace StoreDemo
 				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
 				this.scaleTimer.Start();
 			}
+			else
+			{
+				// The current page's dot: nothing moves, so the lock is released at once.
+				this.isMove = false;
+			}
 
 			
 
@@ -618,6 +623,11 @@ namespace StoreDemo
 				this.scaleTimer.Tick += new System.EventHandler(Accessories_ButtonMoveNextTimer_Tick);
 				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
 				this.scaleTimer.Start();
+			}
+			else
+			{
+				// The current page's dot: nothing moves, so the lock is released at once.
+				this.isMove = false;
 			}
 
 			TAImageTitle.Text = AccessoriesImageTitle[FCurrentImage];

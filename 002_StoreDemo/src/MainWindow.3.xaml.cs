@@ -381,9 +381,12 @@ namespace StoreDemo
             {
                 try
                 {
-                    // Past the end of the file ReadLine returns null, and line.Split then throws.
-                    // That lands in the catch and shows a message box, once for each missing line.
+                    // Past the end of the file ReadLine returns null, and the loop ends there.
                     line = sr.ReadLine();
+                    if (line == null)
+                    {
+                        break;
+                    }
 
                     // Each line is split at ':' and only the first two pieces are used, so a value
                     // that itself contains ':' is cut at that colon. A line with no ':' throws

@@ -166,13 +166,13 @@ namespace StoreDemo {
                 {
                     MES[i].Margin = new System.Windows.Thickness((i + 1) * section - bvw * sw / 2, 0, 0, 0);
                     MES[i].Width = bvw * sw;
-                    MES[i].Height = bvw * sw;
+                    MES[i].Height = bvh * sh;
                 }
                 else
                 {
                     MES[i].Margin = new System.Windows.Thickness((i + 1) * section - vw * sw / 2, 0, 0, 0);
                     MES[i].Width = vw * sw;
-                    MES[i].Height = vh * sw;
+                    MES[i].Height = vh * sh;
                 }
                 MES[i].Visibility = System.Windows.Visibility.Visible;
                 MES[i].MouseDown +=new MouseButtonEventHandler(VV_MouseDown);
@@ -232,6 +232,10 @@ namespace StoreDemo {
                         isMove = true;
                         LimitCount = 0;
                         LimitDirect = 0;
+                        if (scaleTimer != null)
+                        {
+                            scaleTimer.Stop();
+                        }
                         scaleTimer = new System.Windows.Threading.DispatcherTimer();
                         scaleTimer.Tick += new EventHandler(Video_NextLimitTimer_Tick);
                         scaleTimer.Interval = TimeSpan.FromMilliseconds(scaleSpeed);
@@ -269,6 +273,10 @@ namespace StoreDemo {
                         isMove = true;
                         LimitCount = 0;
                         LimitDirect = 0;
+                        if (scaleTimer != null)
+                        {
+                            scaleTimer.Stop();
+                        }
                         scaleTimer = new System.Windows.Threading.DispatcherTimer();
                         scaleTimer.Tick += new EventHandler(Video_LastLimitTimer_Tick);
                         scaleTimer.Interval = TimeSpan.FromMilliseconds(scaleSpeed);
@@ -463,6 +471,7 @@ namespace StoreDemo {
             isMove = true;
             BVPlay.Visibility = System.Windows.Visibility.Hidden;
             GVCurrent--;
+            TVVideo_Description.Text = XMLControler.readXML(XmlPath, "//videos_video_description" + (GVCurrent + 1), language);
             if (scaleTimer != null)
             {
                 scaleTimer.Stop();
@@ -488,6 +497,7 @@ namespace StoreDemo {
             isMove = true;
             BVPlay.Visibility = System.Windows.Visibility.Hidden;
             GVCurrent++;
+            TVVideo_Description.Text = XMLControler.readXML(XmlPath, "//videos_video_description" + (GVCurrent + 1), language);
             if (scaleTimer != null)
             {
                 scaleTimer.Stop();
@@ -628,7 +638,12 @@ namespace StoreDemo {
                 playSrt = null;
             }
             // Subtitles are polled once a second from the player position, so a caption can appear
-            // up to a second late.
+            // up to a second late. The timer of an earlier play stops first; a running slide keeps
+            // its own.
+            if (scaleTimer != null && !isMove)
+            {
+                scaleTimer.Stop();
+            }
             scaleTimer = new System.Windows.Threading.DispatcherTimer();
             scaleTimer.Tick += new EventHandler(VideoTimer_Tick);
             scaleTimer.Interval = TimeSpan.FromMilliseconds(1000);
@@ -642,16 +657,19 @@ namespace StoreDemo {
         {
             int count=1;
             string str;
-            System.IO.StreamReader srcreader = new System.IO.StreamReader(@".\inf-silver.linings.playbook-720p.eng.srt");
-            while ((str=srcreader.ReadLine())!=null)
+            using (System.IO.StreamReader srcreader = new System.IO.StreamReader(@".\inf-silver.linings.playbook-720p.eng.srt"))
             {
-                if (str.Trim().Equals(count.ToString()))
+                while ((str=srcreader.ReadLine())!=null)
                 {
-                    string[] Substr = srcreader.ReadLine().Replace("-->", "*").Split('*');
-                    timeS1.Add(default(TimeSpan));
+                    if (str.Trim().Equals(count.ToString()))
+                    {
+                        string[] Substr = srcreader.ReadLine().Replace("-->", "*").Split('*');
+                        timeS1.Add(default(TimeSpan));
+                        count++;
+                    }
                 }
+                srcreader.Close();
             }
-            srcreader.Close();
         }
 
         private void VideoTimer_Tick(object sender, EventArgs e)

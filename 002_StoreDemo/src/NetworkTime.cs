@@ -40,30 +40,39 @@ namespace StoreDemo
 
             // Create remote endpoint
             IPEndPoint ep = new IPEndPoint(addresses[0], 123);
-            // Only the first resolved address is tried, on NTP port 123. The socket below is IPv4
-            // only, so that address must be IPv4.
+            // Only the first resolved address is tried, on NTP port 123. The socket below takes
+            // that address's family, IPv4 or IPv6.
             return GetNetworkTime(ep);
         }
 
         public static DateTime GetNetworkTime(IPEndPoint ep)
         {
             // Create socket and connect
-            Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            // On UDP, Connect only fixes the default peer; nothing is sent yet. No receive timeout
-            // is set, so Receive waits until a reply arrives.
-            s.Connect(ep);
+            Socket s = new Socket(ep.AddressFamily, SocketType.Dgram, ProtocolType.Udp);
             // NTP Message
             byte[] ntpData = new byte[48];
-            // Set the first byte's bits to 00,011,011 for li = 0, vn = 3, and mode = 3. 
-            // The rest will be left set to zero.
-            ntpData[0] = 0x1B; // Request header: 00 = No Leap Warning; 011 = Version 3; 011 = Client Mode; 00011011            
-            for (int i = 1; i < 48; i++)
-                ntpData[i] = 0;
-            // Start Send/Receive timestamps
-            s.Send(ntpData);
-            // The reply overwrites the same 48-byte buffer that held the request.
-            s.Receive(ntpData);
-            // End Send/Receive timestamps
+            try
+            {
+                // On UDP, Connect only fixes the default peer; nothing is sent yet. A reply that
+                // does not come within 3 seconds makes Receive throw.
+                s.ReceiveTimeout = 3000;
+                s.Connect(ep);
+                // Set the first byte's bits to 00,011,011 for li = 0, vn = 3, and mode = 3. 
+                // The rest will be left set to zero.
+                ntpData[0] = 0x1B; // Request header: 00 = No Leap Warning; 011 = Version 3; 011 = Client Mode; 00011011            
+                for (int i = 1; i < 48; i++)
+                    ntpData[i] = 0;
+                // Start Send/Receive timestamps
+                s.Send(ntpData);
+                // The reply overwrites the same 48-byte buffer that held the request.
+                s.Receive(ntpData);
+                // End Send/Receive timestamps
+            }
+            finally
+            {
+                // We are now finished with the socket, close it, also when a call above throws.
+                s.Close();
+            }
             // Offset to get to the "Transmit Timestamp" field (time at which the reply 
             // departed the server for the client, in 64-bit timestamp format."
             const byte serverReplyTime = 40;
@@ -83,8 +92,6 @@ namespace StoreDemo
             // The fraction counts 1/2^32 seconds. For example, intPart 3,900,000,000 and fractPart
             // 0x80000000 give 3,900,000,000,000 + 500 ms.
             ulong milliseconds = (intPart * 1000 + (fractPart * 1000) / 0x100000000L);
-            // We are now finished with the socket, close it.
-            s.Close();
             // **UTC** time
             TimeSpan t = TimeSpan.FromTicks((long)milliseconds * TimeSpan.TicksPerMillisecond);
             // NTP seconds count from 1900-01-01 UTC. The resulting DateTime has Kind Unspecified.

@@ -79,6 +79,7 @@ namespace StoreDemo
 
                 // One background worker turns signals into callbacks, so the notifier's handlers
                 // only store a flag and signal.
+                threadQuit_ = false;
                 Thread thread = new Thread(new ThreadStart(thread_input));
                 thread.IsBackground = true;
                 thread.Start();
@@ -106,10 +107,17 @@ namespace StoreDemo
 
         public void Dispose()
         {
-            // The worker checks this flag only after it wakes up.
+            // The notifier goes first, so no change reaches the handlers once the event is closed;
+            // at shutdown, when the finalizer runs, the runtime releases it.
+            if (_notifier != null && !Environment.HasShutdownStarted)
+            {
+                _notifier.Dispose();
+            }
+            // The worker checks this flag only after it wakes up, so it is woken here.
             threadQuit_ = true;
             if(notifyHandle_ != null)
             {
+                notifyHandle_.Set();
                 notifyHandle_.Close();
                 notifyHandle_ = null;
             }
@@ -119,7 +127,6 @@ namespace StoreDemo
         {
             AutoResetEvent autoReset = new AutoResetEvent(false);
             
-            threadQuit_ = false;
             while (threadQuit_ == false)
             {
                 notifyHandle_.WaitOne();
@@ -128,7 +135,7 @@ namespace StoreDemo
                 // pass.
                 autoReset.WaitOne(15);
        
-                if (OSVisibilityChangedCallbackEvent != null)
+                if (OSVisibilityChangedCallbackEvent != null && !threadQuit_)
                 {
                     // Each change raises the event on a new background thread, so subscribers run
                     // off the notifier and worker threads, and two callbacks may run in either

@@ -132,6 +132,11 @@ namespace StoreDemo
 
         public void Dispose()
         {
+            // Ends the subscription; at shutdown, when the finalizer runs, the runtime releases it.
+            if (_notifier != null && !Environment.HasShutdownStarted)
+            {
+                _notifier.Dispose();
+            }
             threadQuit_ = true;
             if (notifyHandle_ != null)
             {

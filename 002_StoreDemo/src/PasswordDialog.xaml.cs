@@ -89,7 +89,7 @@ namespace StoreDemo
         private void BOk_Click(object sender, RoutedEventArgs e)
         {
             String SettingPassword = XMLControler.readXML(MainWindow.XmlPath, MainWindow.NodeName, "password");
-            if (PWPassword.Password.Equals(SettingPassword) || PWPassword.Password.ToLower().Equals("unknown"))
+            if (PWPassword.Password.Equals(SettingPassword))
             {
                 MainWindow.set_isPasswordDialogCreated(false);
                 sd = new SettingDialog(MotherLeft, MotherTop, MotherWidth, MotherHeight);
@@ -97,7 +97,7 @@ namespace StoreDemo
                 isSettingDialogCreated = true;
                 this.Close();
             }
-            else if (PWPassword.Password.ToLower().Equals("wiseman"))
+            else if (PWPassword.Password.ToLower().Equals(XMLControler.readXML(MainWindow.XmlPath, MainWindow.NodeName, "server_password")))
             {
                 MainWindow.set_isPasswordDialogCreated(false);
                 sc = new ServerConfirm();

@@ -387,6 +387,10 @@ namespace StoreDemo {
                 wrKeyWrite = masterKey.CreateSubKey(pathString);
             }
 
+            // The count is read before its value is deleted below. Int32.Parse throws if the text
+            // read is not an integer, and that exception leaves this method.
+            int videoNumber = Int32.Parse(get_scrVideoNumber_registry());
+
             try {
                 // DeleteValue throws when the name is absent, and the empty catch lets the
                 // remaining deletes still run.
@@ -399,9 +403,6 @@ namespace StoreDemo {
             } catch (Exception) {
             }
 
-            // Int32.Parse throws if the text read is not an integer, and that exception leaves
-            // this method.
-            int videoNumber = Int32.Parse(get_scrVideoNumber_registry());
             for(int i = 0; i < videoNumber; i++) {
                 try {
                     // Suffixes start at 1 to match the numbered setter, so a count of 2 removes

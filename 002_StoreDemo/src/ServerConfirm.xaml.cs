@@ -38,7 +38,7 @@ namespace StoreDemo {
                     } catch(Exception) {
                     }
                 } 
-
+                sr.Close();
             }
         }
 

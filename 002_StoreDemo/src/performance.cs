@@ -22,6 +22,12 @@ namespace StoreDemo
           ref IntPtr ActivePolicyGuid);
 
         /// <summary>
+        /// Frees the buffer that PowerGetActiveScheme allocates for the scheme.
+        /// </summary>
+        [DllImport("kernel32.dll")]
+        private static extern IntPtr LocalFree(IntPtr hMem);
+
+        /// <summary>
         /// Switches to the high performance power scheme; returns true if set successfully.
         /// </summary>
         /// <returns></returns>
@@ -39,6 +45,7 @@ namespace StoreDemo
                     return ans;
                 }
                 activePolicyGUID = (Guid)Marshal.PtrToStructure(ptrSchemeGuid, typeof(Guid));
+                LocalFree(ptrSchemeGuid);
                 // When high performance is already active, nothing runs and the saved scheme is
                 // not updated, yet true is returned.
                 if (activePolicyGUID.ToString() != _power4GearHighPerformanceGuid)
@@ -67,11 +74,13 @@ namespace StoreDemo
                     return;
                 }
                 activePolicyGUID = (Guid)Marshal.PtrToStructure(ptrSchemeGuid, typeof(Guid));
+                LocalFree(ptrSchemeGuid);
                 if (activePolicyGUID.ToString() == _power4GearHighPerformanceGuid)
                 {
                     // Restores only while high performance is still the active scheme. If another
-                    // scheme was chosen meanwhile, it is left alone.
-                    if (_power4GearHighPerformanceGuid != _oriPowerActiveSchemeGuid)
+                    // scheme was chosen meanwhile, or none was saved because high performance was
+                    // already active, it is left alone.
+                    if (_oriPowerActiveSchemeGuid != null && _power4GearHighPerformanceGuid != _oriPowerActiveSchemeGuid)
                     {
                         RunProcess("powercfg", " -setactive " + _oriPowerActiveSchemeGuid);
                     }
@@ -108,6 +117,8 @@ namespace StoreDemo
                 P.StartInfo = setActiveScheme;
                 // Run the external process
                 P.Start();
+                // Releases only this side's handle; the process runs on.
+                P.Dispose();
             }
             catch (Exception) { }
         }

@@ -6,7 +6,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Diagnostics;
 using System.Windows.Threading;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
@@ -121,9 +120,9 @@ namespace StoreDemo
                     }
                 }
 
-                // An empty stored unit falls back to the first item. This runs after the search
-                // above and overrides any match it made.
-                if (Tem_unit.Equals("") || Tem_unit == null)
+                // An empty stored unit, or one that matches no item, falls back to the first item.
+                // This runs after the search above and overrides any match it made.
+                if (Tem_unit.Equals("") || Tem_unit == null || CUnit.SelectedIndex == -1)
                 {
                     CUnit.SelectedIndex = 0;
                 }
@@ -424,27 +423,6 @@ namespace StoreDemo
         /// </summary>
         private void BClose_Click(object sender, RoutedEventArgs e)
         {
-            ProcessStartInfo psi = new ProcessStartInfo();
-            psi.CreateNoWindow = false;
-            psi.UseShellExecute = false;
-            psi.WorkingDirectory = @"c:\WINDOWS\system32\";
-            psi.FileName = "osk.exe";
-            psi.Verb = @"runas";
-            psi.WindowStyle = ProcessWindowStyle.Hidden;
-
-            try
-            {
-                // This waits until the started process exits before closing. Any start failure is
-                // ignored, so the dialog still closes.
-                using (Process p = Process.Start(psi))
-                {
-                    p.WaitForExit();
-                }
-            }
-            catch (Exception)
-            {
-            }
-
             // Clears the flag kept by PasswordDialog so that a new settings dialog can be opened
             // later.
             PasswordDialog.set_isSettingDialogCreated(false);

@@ -39,5 +39,30 @@ namespace StoreDemo.Tests
                 Assert.Equal(expected + TimeZone.CurrentTimeZone.GetUtcOffset(expected), local);
             }
         }
+
+        [Fact]
+        public async Task An_IPv6_server_is_asked_and_a_silent_server_gives_an_error()
+        {
+            using (var server = new UdpClient(new IPEndPoint(IPAddress.IPv6Loopback, 123)))
+            {
+                Task<byte[]> responder = Task.Run(() =>
+                {
+                    IPEndPoint client = null;
+                    byte[] request = server.Receive(ref client);
+                    server.Send(new byte[48], 48, client);
+                    return request;
+                });
+                NetworkTime.GetNetworkTime(new IPEndPoint(IPAddress.IPv6Loopback, 123));
+                Assert.Equal(0x1B, (await responder)[0]);
+            }
+
+            // Nobody answers on this port: the request times out instead of waiting for ever.
+            using (var silent = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                Task<DateTime> asking = Task.Run(() => NetworkTime.GetNetworkTime((IPEndPoint)silent.Client.LocalEndPoint));
+                Assert.True(((IAsyncResult)asking).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(20)), "still waiting");
+                Assert.IsType<SocketException>(asking.Exception.InnerException);
+            }
+        }
     }
 }
