@@ -668,7 +668,6 @@ namespace StoreDemo {
                         count++;
                     }
                 }
-                srcreader.Close();
             }
         }
 
