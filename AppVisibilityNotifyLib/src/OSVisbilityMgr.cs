@@ -118,7 +118,7 @@ namespace AppVisibilityNotifyLib
                 // properties hold the screen state from the first moment.
                 res = OSVisibilityNotifier.CreateOSVisibilityNotifier(out metroAppOnScreen_, out startmenuOnScreen_, out notifier_);
                 notifier_.AppVisibilityOnMonitorChanged = new Action<bool>(app_visibility_monitor_changed);
-                notifier_.LauncherVisibilityChanged = new Action<bool>(launcher_visibilty_changed);
+                notifier_.LauncherVisibilityChanged = new Action<bool>(launcher_visibility_changed);
 
                 // The event must exist before the worker starts, because the worker waits on it
                 // right away.
@@ -225,7 +225,7 @@ namespace AppVisibilityNotifyLib
             }
         }
 
-        private void launcher_visibilty_changed([MarshalAs(UnmanagedType.U1)] bool isOn)
+        private void launcher_visibility_changed([MarshalAs(UnmanagedType.U1)] bool isOn)
         {
             // The flag is stored before the signal, so the worker reads the new value. After
             // StopNotifyThread the handle is null and only the flag is updated.

@@ -43,14 +43,14 @@ namespace AppVisibilityNotifyLib
         }
 
         // Ends the subscription and releases the service.
-        private unsafe void qs()
+        private unsafe void ReleaseService()
         {
             if (appVisibility_ == null)
             {
                 return;
             }
             appVisibility_.Unadvise(cookie_);
-            Marshal.Release((IntPtr)nativieInstance_);
+            Marshal.Release((IntPtr)nativeInstance_);
             Marshal.ReleaseComObject(appVisibility_);
             appVisibility_ = null;
         }

@@ -12,7 +12,7 @@ namespace AppVisibilityNotifyLib
         /// Native notifier pointer. Only the internal constructor sets it, and GetNativeContent
         /// returns it as stored.
         /// </summary>
-        private unsafe IUnknown* nativieInstance_;
+        private unsafe IUnknown* nativeInstance_;
         private Action<bool> launcherVisibilityChanged_;
         private Action<bool> AppVisibilityOnMonitorChanged_;
 
@@ -50,12 +50,12 @@ namespace AppVisibilityNotifyLib
 
         internal unsafe OSVisibilityNotifier(IUnknown* source)
         {
-            nativieInstance_ = source;
+            nativeInstance_ = source;
         }
 
         internal unsafe IUnknown* GetNativeContent()
         {
-            return nativieInstance_;
+            return nativeInstance_;
         }
 
         /// <summary>
@@ -85,15 +85,15 @@ namespace AppVisibilityNotifyLib
         [HandleProcessCorruptedStateExceptions]
         protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // Both branches call qs; only the disposing path also suppresses finalization.
+            // Both branches call ReleaseService; only the disposing path also suppresses finalization.
             if (disposing)
             {
                 GC.SuppressFinalize(this);
-                qs();
+                ReleaseService();
             }
             else
             {
-                qs();
+                ReleaseService();
             }
         }
 

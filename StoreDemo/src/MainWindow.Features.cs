@@ -494,7 +494,7 @@ namespace StoreDemo
                 Brush csb = (Brush)bc.ConvertFrom(cs);
                 TSTitle.Foreground = csb;
                 TSPrice.Foreground = csb;
-                SpecPromation.Foreground = csb;
+                SpecPromotion.Foreground = csb;
                 TSModel.Foreground = csb;
                 TSModelContent.Foreground = csb;
                 TSCPUTitle.Foreground = csb;

@@ -71,7 +71,7 @@ namespace StoreDemo
             SetUI.setUIElement(BSBack);
             SetUI.setUIElement(TSSubGrid);
             SetUI.setUIElement(TSTitleGrid);
-            SetUI.setUIElement(SpecPromation);
+            SetUI.setUIElement(SpecPromotion);
             SetUI.setUIElement(TSPrice);
             SetUI.setUIElement(ISUnit);
             SetUI.setUIElement(SSData);
@@ -111,9 +111,9 @@ namespace StoreDemo
             SetUI.setUIElement(BPBack);
             SetUI.setUIElement(ITUnit);
             SetUI.setUIElement(TPPrice);
-            SetUI.setUIElement(TPromation);
-            SetUI.setUIElement(TPromation_Title);
-            SetUI.setUIElement(TPromation_Description);
+            SetUI.setUIElement(TPromotion);
+            SetUI.setUIElement(TPromotion_Title);
+            SetUI.setUIElement(TPromotion_Description);
             SetUI.setUIElement(GVideosTitle);
             SetUI.setUIElement(VideoGrid);
             SetUI.setUIElement(BVBack);
@@ -299,12 +299,12 @@ namespace StoreDemo
             if (XMLControler.readXML(XmlPath, NodeName, "ispromotion").Equals("yes"))
             {
 
-                SpecPromation.Visibility = System.Windows.Visibility.Visible;
+                SpecPromotion.Visibility = System.Windows.Visibility.Visible;
                 // The promotion period is shown as start y/m/d ~ end y/m/d, built from six
                 // separate XML values. No date check is made.
-                SpecPromation.Text = XMLControler.readXML(XmlPath, NodeName, "s_year") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_month") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_day") + " ~ " + XMLControler.readXML(XmlPath, NodeName, "e_year")+"/"+XMLControler.readXML(XmlPath, NodeName, "e_month")+"/"+XMLControler.readXML(XmlPath, NodeName, "e_day");
+                SpecPromotion.Text = XMLControler.readXML(XmlPath, NodeName, "s_year") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_month") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_day") + " ~ " + XMLControler.readXML(XmlPath, NodeName, "e_year")+"/"+XMLControler.readXML(XmlPath, NodeName, "e_month")+"/"+XMLControler.readXML(XmlPath, NodeName, "e_day");
 
-                // Price == "" set promation
+                // Price == "" set promotion
                 if (XMLControler.readXML(XmlPath, NodeName, "price").ToString().Trim().Equals(""))
                 {
                     TSPrice.Text = "";
@@ -341,7 +341,7 @@ namespace StoreDemo
             }
             else
             {
-                SpecPromation.Visibility = System.Windows.Visibility.Hidden;
+                SpecPromotion.Visibility = System.Windows.Visibility.Hidden;
                 ISUnit.Visibility = System.Windows.Visibility.Hidden;
                 TSPrice.Text = "";
                 SSData.Margin = new Thickness(SSData.Margin.Left, 120 * sh, SSData.Margin.Right, 0);
@@ -373,7 +373,7 @@ namespace StoreDemo
             // The slots are 0 processor, 1 OS, 2 graphics card, 3 memory. Slot 4 is never written.
             // Any slot that no line filled stays null, and its content text block is then set to
             // null.
-            string[] Devien_context = new string[5];
+            string[] deviceContent = new string[5];
             // Only the first five lines of DeviceInfo.txt are read, so the order of the file
             // matters. A key that appears later than line five is never shown, except for one
             // extra "Card name" line, which is checked after the loop.
@@ -398,7 +398,7 @@ namespace StoreDemo
                     }
                     else if (line.Split(new char[] { ':' })[0].Trim().Equals("Operating System"))
                     {
-                        Devien_context[1] = line.Split(new char[] { ':' })[1].Trim();
+                        deviceContent[1] = line.Split(new char[] { ':' })[1].Trim();
                     }
                     else if (!line.Split(new char[] { ':' })[0].Trim().Equals("System Manufacturer"))
                     {
@@ -406,15 +406,15 @@ namespace StoreDemo
                         {
                             if (line.Split(new char[] { ':' })[0].Trim().Equals("Processor"))
                             {
-                                Devien_context[0] = line.Split(new char[] { ':' })[1].Trim();
+                                deviceContent[0] = line.Split(new char[] { ':' })[1].Trim();
                             }
                             else if (line.Split(new char[] { ':' })[0].Trim().Equals("Memory"))
                             {
-                                Devien_context[3] = line.Split(new char[] { ':' })[1].Trim();
+                                deviceContent[3] = line.Split(new char[] { ':' })[1].Trim();
                             }
                             else if (line.Split(new char[] { ':' })[0].Trim().Equals("Card name"))
                             {
-                                Devien_context[2] = line.Split(new char[] { ':' })[1].Trim();
+                                deviceContent[2] = line.Split(new char[] { ':' })[1].Trim();
                             }
                         }
                     }
@@ -433,9 +433,9 @@ namespace StoreDemo
                     line = sr.ReadLine();
                     if (line.Split(new char[] { ':' })[0].Trim().Equals("Card name"))
                     {
-                        // If no "Card name" was found in the first five lines, Devien_context[2]
+                        // If no "Card name" was found in the first five lines, deviceContent[2]
                         // is null here, and the string concatenation gives ", B".
-                        Devien_context[2] = Devien_context[2] + ", " + line.Split(new char[] { ':' })[1].Trim();
+                        deviceContent[2] = deviceContent[2] + ", " + line.Split(new char[] { ':' })[1].Trim();
                     }
                 }
             }
@@ -476,10 +476,10 @@ namespace StoreDemo
                 TSModelContent.Text = Registry_Control.get_Product_state();
             }
 
-            TSCPUContent.Text = Devien_context[0];
-            TSOSContent.Text = Devien_context[1];
-            TSMMContent.Text = Devien_context[3];
-            TSGPContent.Text = Devien_context[2];
+            TSCPUContent.Text = deviceContent[0];
+            TSOSContent.Text = deviceContent[1];
+            TSMMContent.Text = deviceContent[3];
+            TSGPContent.Text = deviceContent[2];
 
             // Dimensions, weight and display only come from the spec XML. Without that file, only
             // the dimension text is given a placeholder, and weight and display keep whatever they
@@ -503,7 +503,7 @@ namespace StoreDemo
         /**
          * return a total size in GB
          * */
-        private double GetDeveiceSize()
+        private double GetDeviceSize()
         {
             double driveSize = 0;
             System.IO.DriveInfo[] AllDrive = System.IO.DriveInfo.GetDrives();
@@ -584,9 +584,9 @@ namespace StoreDemo
                 MEVideo.Visibility = System.Windows.Visibility.Visible;
                 MEVideo.Source = new Uri(VideoList[currentImage], UriKind.Absolute);
                 // The launch timer is stopped before playback so it does not fire while the video
-                // is playing. isLunchTimerStart records that it has been stopped.
-                lunchTimer.Stop();
-                isLunchTimerStart = false;
+                // is playing. isLaunchTimerStart records that it has been stopped.
+                launchTimer.Stop();
+                isLaunchTimerStart = false;
                 MEVideo.Play();
                 isplay = true;
             }

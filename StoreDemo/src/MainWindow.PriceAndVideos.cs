@@ -30,7 +30,7 @@ namespace StoreDemo {
             // case-sensitive.
             if (XMLControler.readXML(XmlPath, NodeName, "ispromotion").Equals("yes"))
             {
-                TPromation.Text = XMLControler.readXML(XmlPath, NodeName, "s_year") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_month") + "/"
+                TPromotion.Text = XMLControler.readXML(XmlPath, NodeName, "s_year") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_month") + "/"
                             + XMLControler.readXML(XmlPath, NodeName, "s_day") + " ~ " + XMLControler.readXML(XmlPath, NodeName, "e_year") + "/"
                             + XMLControler.readXML(XmlPath, NodeName, "e_month") + "/" + XMLControler.readXML(XmlPath, NodeName, "e_day");
 
@@ -58,14 +58,14 @@ namespace StoreDemo {
             }
             else
             {
-                TPromation.Text = "";
+                TPromotion.Text = "";
                 TPPrice.Text = "";
                 ITUnit.Visibility = System.Windows.Visibility.Hidden;
             }
             // The description is always cleared, and the title is read from the node for the
             // current language whether or not a promotion is on.
-            TPromation_Description.Text = "";
-            TPromation_Title.Text = XMLControler.readXML(XmlPath, "//price_info", language);
+            TPromotion_Description.Text = "";
+            TPromotion_Title.Text = XMLControler.readXML(XmlPath, "//price_info", language);
         }
 
         /// <summary>
@@ -116,8 +116,8 @@ namespace StoreDemo {
                 MEVideo.Source = new System.Uri(VideoList[currentImage], UriKind.Absolute);
                 // The launch timer is stopped before playback, and the flag is kept in step with
                 // it.
-                lunchTimer.Stop();
-                isLunchTimerStart = false;
+                launchTimer.Stop();
+                isLaunchTimerStart = false;
                 MEVideo.Play();
                 isplay = true;
             }
@@ -128,7 +128,7 @@ namespace StoreDemo {
             // The video list is rebuilt each time this page opens. Its count sets how many preview
             // items are made, and item i loads image i + 1 from the videos folder.
             Setfiles.setVideoList(VideoList, ProgramDataPath + "/data/videos/");
-            MECoount = VideoList.Count;
+            MECount = VideoList.Count;
             TVVideo_Description.Text = XMLControler.readXML(XmlPath, "//videos_video_description1", language);
             BaseGrid.Visibility = System.Windows.Visibility.Hidden;
             VideoGrid.Visibility = System.Windows.Visibility.Visible;
@@ -144,9 +144,9 @@ namespace StoreDemo {
             GVVideos.Children.Clear();
             // The strip is 1366 × sw wide plus 1000 × sw for each item, giving room to scroll to
             // the last slot.
-            GVVideos.Width = 1366 * sw + MECoount * 1000 * sw;
-            MES = new Image[MECoount];
-            for (int i = 0; i < MECoount; i++)
+            GVVideos.Width = 1366 * sw + MECount * 1000 * sw;
+            MES = new Image[MECount];
+            for (int i = 0; i < MECount; i++)
             {
                 try
                 {
@@ -227,7 +227,7 @@ namespace StoreDemo {
                     }
                     // The last item is already centred, so the bounce runs and GVCurrent stays
                     // unchanged.
-                    if (GVCurrent == MECoount - 1)
+                    if (GVCurrent == MECount - 1)
                     {
                         isMove = true;
                         LimitCount = 0;
@@ -355,7 +355,7 @@ namespace StoreDemo {
                 {
                     return;
                 }
-                if (GVCurrent == MECoount - 1)
+                if (GVCurrent == MECount - 1)
                 {
                     return;
                 }
@@ -490,7 +490,7 @@ namespace StoreDemo {
             {
                 return;
             }
-            if (GVCurrent == MECoount - 1)
+            if (GVCurrent == MECount - 1)
             {
                 return;
             }
@@ -571,9 +571,9 @@ namespace StoreDemo {
                 MES[GVCurrent].Width = MES[GVCurrent].Width + sspeed;
                 MES[GVCurrent].Height = MES[GVCurrent].Height + sspeed;
                 MES[GVCurrent].Margin = new System.Windows.Thickness(MES[GVCurrent].Margin.Left - mspeed, MES[GVCurrent].Margin.Top, MES[GVCurrent].Margin.Right, MES[GVCurrent].Margin.Bottom);
-                // GVCurrent + 2 <= MECoount means there is an item to the right of the current one
+                // GVCurrent + 2 <= MECount means there is an item to the right of the current one
                 // to shrink back.
-                if (GVCurrent + 2 <= MECoount)
+                if (GVCurrent + 2 <= MECount)
                 {
                     MES[GVCurrent + 1].Width = MES[GVCurrent + 1].Width - sspeed;
                     if (MES[GVCurrent + 1].Height - sspeed >= 0)
@@ -591,7 +591,7 @@ namespace StoreDemo {
                     MES[GVCurrent].Width = bvw * sw;
                     MES[GVCurrent].Height = bvh * sh;
                     MES[GVCurrent].Margin = new System.Windows.Thickness((GVCurrent + 1) * section - bvw * sw / 2, MES[GVCurrent].Margin.Top, MES[GVCurrent].Margin.Right, MES[GVCurrent].Margin.Bottom);
-                    if (GVCurrent + 2 <= MECoount)
+                    if (GVCurrent + 2 <= MECount)
                     {
                         MES[GVCurrent + 1].Width = vw * sw;
                         MES[GVCurrent + 1].Height = vh * sh;
@@ -610,10 +610,10 @@ namespace StoreDemo {
         {
             // The launch timer is stopped only if the flag says it is running, and the flag is
             // kept in step with it.
-            if (isLunchTimerStart)
+            if (isLaunchTimerStart)
             {
-                lunchTimer.Stop();
-                isLunchTimerStart = false;
+                launchTimer.Stop();
+                isLaunchTimerStart = false;
             }
             MEVideo.Visibility = System.Windows.Visibility.Visible;
             MEVideo.Source = new System.Uri(VideoList[GVCurrent], UriKind.Absolute);

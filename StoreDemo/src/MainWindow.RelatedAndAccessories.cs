@@ -38,8 +38,8 @@ namespace StoreDemo
 				this.MEVideo.Source = new Uri(this.VideoList[this.currentImage], UriKind.Absolute);
 				// The idle timer is stopped while a video plays, and the flag records that it is
 				// not running.
-				this.lunchTimer.Stop();
-				this.isLunchTimerStart = false;
+				this.launchTimer.Stop();
+				this.isLaunchTimerStart = false;
 				this.MEVideo.Play();
 				this.isplay = true;
 			}
@@ -899,8 +899,8 @@ namespace StoreDemo
 				this.scaleTimer = null;
 				this.MEVideo.Visibility = System.Windows.Visibility.Visible;
 				this.MEVideo.Source = new Uri(this.VideoList[this.currentImage], UriKind.Absolute);
-				this.lunchTimer.Stop();
-				this.isLunchTimerStart = false;
+				this.launchTimer.Stop();
+				this.isLaunchTimerStart = false;
 				this.MEVideo.Play();
 				this.isplay = true;
 			}
@@ -937,10 +937,10 @@ namespace StoreDemo
 			this.MEVideo.Stop();
 			this.isplay = false;
 			this.MEVideo.Visibility = System.Windows.Visibility.Hidden;
-			if (!this.isLunchTimerStart)
+			if (!this.isLaunchTimerStart)
 			{
-				this.lunchTimer.Start();
-				this.isLunchTimerStart = true;
+				this.launchTimer.Start();
+				this.isLaunchTimerStart = true;
 			}
 			// An attract video plays over the home page; its tile shrinks back.
 			if (this.BaseGrid.Visibility == System.Windows.Visibility.Visible)

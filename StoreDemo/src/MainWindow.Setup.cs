@@ -51,8 +51,8 @@ namespace StoreDemo
         private double section = SystemParameters.PrimaryScreenWidth / 2;
 
         private DispatcherTimer scaleTimer;
-        private DispatcherTimer lunchTimer;
-        private bool isLunchTimerStart = false;
+        private DispatcherTimer launchTimer;
+        private bool isLaunchTimerStart = false;
         private bool isMove = false;
         private bool isclicking = false;
         private bool isplay = false;
@@ -63,7 +63,7 @@ namespace StoreDemo
         private int movecount;
         private int currentImage = -1;
         private int GVCurrent;
-        private int MECoount;
+        private int MECount;
         private int FCurrentImage;
         private int FCurrentSmallImage;
         private int countFI;
@@ -143,11 +143,11 @@ namespace StoreDemo
             noty.MouseClick += noty_MouseClick;
 
             // Attract videos: each tick grows the next tile into its video.
-            lunchTimer = new DispatcherTimer();
-            lunchTimer.Interval = TimeSpan.FromSeconds(30);
-            lunchTimer.Tick += lunchTimer_Tick;
-            lunchTimer.Start();
-            isLunchTimerStart = true;
+            launchTimer = new DispatcherTimer();
+            launchTimer.Interval = TimeSpan.FromSeconds(30);
+            launchTimer.Tick += launchTimer_Tick;
+            launchTimer.Start();
+            isLaunchTimerStart = true;
 
             // The callback comes on the manager's thread.
             osVisbilityMgr = new OSVisbilityMgr();
@@ -159,7 +159,7 @@ namespace StoreDemo
         /// While the window and its home page show and nothing plays, the next tile grows into its video; the
         /// other tiles are hidden until it shrinks back.
         /// </summary>
-        private void lunchTimer_Tick(object sender, EventArgs e)
+        private void launchTimer_Tick(object sender, EventArgs e)
         {
             if (!IsVisible || BaseGrid.Visibility != Visibility.Visible || isplay || VideoList.Count == 0)
             {
@@ -200,10 +200,10 @@ namespace StoreDemo
         {
             if (os == OS_VISIBILITY.DESKTOP)
             {
-                if (!isLunchTimerStart)
+                if (!isLaunchTimerStart)
                 {
-                    lunchTimer.Start();
-                    isLunchTimerStart = true;
+                    launchTimer.Start();
+                    isLaunchTimerStart = true;
                 }
                 return;
             }
@@ -211,8 +211,8 @@ namespace StoreDemo
             {
                 MEVideo_MouseDown(MEVideo, null);
             }
-            lunchTimer.Stop();
-            isLunchTimerStart = false;
+            launchTimer.Stop();
+            isLaunchTimerStart = false;
         }
 
         public static void set_isPasswordDialogCreated(bool b)

@@ -324,12 +324,12 @@ namespace StoreDemo
                         MEVideo.Stop();
                         isplay = false;
                         MEVideo.Visibility = Visibility.Collapsed;
-                        // The flag means lunchTimer is started at most once, no matter how often
+                        // The flag means launchTimer is started at most once, no matter how often
                         // playback is stopped.
-                        if (!isLunchTimerStart)
+                        if (!isLaunchTimerStart)
                         {
-                            lunchTimer.Start();
-                            isLunchTimerStart = true;
+                            launchTimer.Start();
+                            isLaunchTimerStart = true;
                         }
                     }
                     else
@@ -377,8 +377,8 @@ namespace StoreDemo
                     {
                         return;
                     }
-                    // MECoount is the number of videos, so GVCurrent stays within 0..MECoount-1.
-                    if (GVCurrent == MECoount - 1)
+                    // MECount is the number of videos, so GVCurrent stays within 0..MECount-1.
+                    if (GVCurrent == MECount - 1)
                     {
                         return;
                     }
@@ -831,7 +831,7 @@ namespace StoreDemo
                     // to 8 GB.
                     sw.WriteLine("Memory: " + Math.Round(double.Parse(os_ram) / (1024 * 1024), 0) + " GB");
                     // Fourth line, within the five that the spec page reads.
-                    sw.WriteLine("Disk Size: " + GetDeveiceSize() + " GB");
+                    sw.WriteLine("Disk Size: " + GetDeviceSize() + " GB");
 
 
 

@@ -186,13 +186,13 @@ namespace StoreDemo
             bool bSuccess = false;
             // The window is found by its title only. When it is absent, false is returned and info
             // is left as passed in.
-            IntPtr lwndChardBar = WindowHelper.FindWindow(null, "Charm Bar");
-            if (lwndChardBar == IntPtr.Zero)
+            IntPtr hwndCharmBar = WindowHelper.FindWindow(null, "Charm Bar");
+            if (hwndCharmBar == IntPtr.Zero)
             {
                 return bSuccess;
             }
 
-            bSuccess = WindowHelper.GetWindowInfo(lwndChardBar, ref info);
+            bSuccess = WindowHelper.GetWindowInfo(hwndCharmBar, ref info);
             return bSuccess;
         }
     }

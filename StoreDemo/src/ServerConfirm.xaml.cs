@@ -50,7 +50,7 @@ namespace StoreDemo {
             SetUI.setUIElement(TBrand_Title);
             SetUI.setUIElement(TModel_Title);
             SetUI.setUIElement(TOS_Title);
-            SetUI.setUIElement(BSumit);
+            SetUI.setUIElement(BSubmit);
             SetUI.setUIElement(TSN_Content);
             SetUI.setUIElement(TMAC_Content);
             SetUI.setUIElement(TBrand_Content);
@@ -65,7 +65,7 @@ namespace StoreDemo {
             PasswordDialog.set_isServerConfirmCreated(false);
         }
 
-        private void BSumit_Click(object sender, RoutedEventArgs e) {
+        private void BSubmit_Click(object sender, RoutedEventArgs e) {
             this.Close();
         }
 

@@ -97,7 +97,7 @@ namespace StoreDemo
         /// Starts the process and returns at once. The exit code is never read, and start failures
         /// are swallowed.
         /// </summary>
-        public static void RunProcess(string fileNmae, string obj)
+        public static void RunProcess(string fileName, string obj)
         {
             try
             {
@@ -108,7 +108,7 @@ namespace StoreDemo
                     // Enter in the command line arguments, everything you would enter after the executable name itself
                     Arguments = obj,
                     // Enter the executable to run, including the complete path
-                    FileName = fileNmae,
+                    FileName = fileName,
                     // Do you want to show a console window?
                     CreateNoWindow = true,
                     RedirectStandardOutput = false,

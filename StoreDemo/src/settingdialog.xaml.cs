@@ -54,7 +54,7 @@ namespace StoreDemo
             InitUI();
             Localization();
             TBPrice.Foreground = System.Windows.Media.Brushes.Black;
-            TBPrice_Copy.Foreground = System.Windows.Media.Brushes.Black;
+            TBPromotionPeriod.Foreground = System.Windows.Media.Brushes.Black;
             TRelated.Foreground = System.Windows.Media.Brushes.Black;
             TAccessories.Foreground = System.Windows.Media.Brushes.Black;
 
@@ -128,8 +128,8 @@ namespace StoreDemo
                 }
 
 
-                TBoxPromation_Title.Text = StoreDemo.XMLControler.readXML(XmlPath,NodeName,"promotion_title");
-                TBoxPromation.Text = StoreDemo.XMLControler.readXML(XmlPath,NodeName,"promotion");
+                TBoxPromotion_Title.Text = StoreDemo.XMLControler.readXML(XmlPath,NodeName,"promotion_title");
+                TBoxPromotion.Text = StoreDemo.XMLControler.readXML(XmlPath,NodeName,"promotion");
 
                 // int.Parse throws on a missing or non-numeric part, and so does an impossible
                 // date. Either case lands in the catch below, which shows the error and closes the
@@ -149,12 +149,12 @@ namespace StoreDemo
                 {
                     CUnit.IsEnabled = true;
                     TBoxPrice.IsEnabled = true;
-                    CPromationEnable.IsChecked = true;
+                    CPromotionEnable.IsChecked = true;
                     Date1.IsEnabled = true;
                     Date2.IsEnabled = true;
                    
 
-                    TBPrice_Copy.Foreground = System.Windows.Media.Brushes.Black;
+                    TBPromotionPeriod.Foreground = System.Windows.Media.Brushes.Black;
                     TBUnit.Foreground = System.Windows.Media.Brushes.Black;
                     TBPrice.Foreground = System.Windows.Media.Brushes.Black;
                 }
@@ -163,12 +163,12 @@ namespace StoreDemo
 
                     CUnit.IsEnabled = false;
                     TBoxPrice.IsEnabled = false;
-                    CPromationEnable.IsChecked = false;
+                    CPromotionEnable.IsChecked = false;
                     Date1.IsEnabled = false;
                     Date2.IsEnabled = false;
                
 
-                    TBPrice_Copy.Foreground = System.Windows.Media.Brushes.Gray;
+                    TBPromotionPeriod.Foreground = System.Windows.Media.Brushes.Gray;
                     TBUnit.Foreground = System.Windows.Media.Brushes.Gray;
                     TBPrice.Foreground = System.Windows.Media.Brushes.Gray;
 
@@ -185,8 +185,8 @@ namespace StoreDemo
 
             #endregion
 
-            CPromationEnable.Checked += new RoutedEventHandler(CPromationEnable_Checked);
-            CPromationEnable.Unchecked += new RoutedEventHandler(CPromationEnable_Unchecked);
+            CPromotionEnable.Checked += new RoutedEventHandler(CPromotionEnable_Checked);
+            CPromotionEnable.Unchecked += new RoutedEventHandler(CPromotionEnable_Unchecked);
 
 
             // The number of files in each folder sets how many checkboxes there are. Box i maps to
@@ -292,8 +292,8 @@ namespace StoreDemo
             TBoxModel_Name.Margin = new Thickness(TModel_Name.Margin.Left + TModel_Name.ActualWidth + 10 * sw,TBoxModel_Name.Margin.Top,0,0);
             CUnit.Margin = new Thickness(TBUnit.Margin.Left + TBUnit.ActualWidth + 10 * sw, CUnit.Margin.Top, 0, 0);
             TBoxPrice.Margin = new Thickness(TBPrice.Margin.Left + TBPrice.ActualWidth + 10 * sw, TBoxPrice.Margin.Top, 0, 0);
-            TBoxPromation_Title.Margin = new Thickness(TPromation_Title.Margin.Left + TPromation_Title.ActualWidth + 10 * sw, TBoxPromation_Title.Margin.Top, 0, 0);
-            CPromationEnable.Margin = new Thickness(TBPrice_Copy.Margin.Left + TBPrice_Copy.ActualWidth+10* sw, CPromationEnable.Margin.Top,0,0);
+            TBoxPromotion_Title.Margin = new Thickness(TPromotion_Title.Margin.Left + TPromotion_Title.ActualWidth + 10 * sw, TBoxPromotion_Title.Margin.Top, 0, 0);
+            CPromotionEnable.Margin = new Thickness(TBPromotionPeriod.Margin.Left + TBPromotionPeriod.ActualWidth+10* sw, CPromotionEnable.Margin.Top,0,0);
            
         }
 
@@ -308,16 +308,16 @@ namespace StoreDemo
             TSpec.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//spec_title", Lang);
             TModel_Name.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//model_title", Lang);
             TPrice.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//price_title", Lang);
-            TBPrice_Copy.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//promotion_period_title", Lang);
+            TBPromotionPeriod.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//promotion_period_title", Lang);
             TBUnit.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//unit_title", Lang);
             TBPrice.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//sub_price_title", Lang);
-            TPromation_Title.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//title_title", Lang);
-            TPromation.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//description_title", Lang);
+            TPromotion_Title.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//title_title", Lang);
+            TPromotion.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//description_title", Lang);
             TRelated.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//related_title", Lang);
             TAccessories.Text = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//accessories_title", Lang);
             
             BOk.Content = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//b_ok", Lang);
-            BCancal.Content = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//b_cancel", Lang);
+            BCancel.Content = StoreDemo.XMLControler.readXML(MainWindow.ProgramDataPath + "/data/setting/localization.xml", "//b_cancel", Lang);
 
         }
 
@@ -338,26 +338,26 @@ namespace StoreDemo
             SetUI.setUIElement(TBPrice);
             SetUI.setUIElement(TBoxPrice);
 
-            SetUI.setUIElement(TBoxPromation);
+            SetUI.setUIElement(TBoxPromotion);
 
             SetUI.setUIElement(Date1);
             SetUI.setUIElement(Date2);
 
             SetUI.setUIElement(TDate);
-            SetUI.setUIElement(TBPrice_Copy);
-            SetUI.setUIElement(CPromationEnable);
+            SetUI.setUIElement(TBPromotionPeriod);
+            SetUI.setUIElement(CPromotionEnable);
             SetUI.setUIElement(TSpec);
             SetUI.setUIElement(TPrice);
             SetUI.setUIElement(TRelated);
             SetUI.setUIElement(TAccessories);
             
-            SetUI.setUIElement(BCancal);
+            SetUI.setUIElement(BCancel);
 
             SetUI.setUIElement(TBUnit);
             SetUI.setUIElement(CUnit);
-            SetUI.setUIElement(TPromation_Title);
-            SetUI.setUIElement(TBoxPromation_Title);
-            SetUI.setUIElement(TPromation);
+            SetUI.setUIElement(TPromotion_Title);
+            SetUI.setUIElement(TBoxPromotion_Title);
+            SetUI.setUIElement(TPromotion);
 
             SetUI.setUIElement(SAccessories);
             SetUI.setUIElement(GAccessories);
@@ -377,26 +377,26 @@ namespace StoreDemo
         /// Turning the promotion off greys out the period and price inputs. The values in them stay
         /// as entered.
         /// </summary>
-        void CPromationEnable_Unchecked(object sender, RoutedEventArgs e)
+        void CPromotionEnable_Unchecked(object sender, RoutedEventArgs e)
         {
             CUnit.IsEnabled = false;
             TBoxPrice.IsEnabled = false;
             Date1.IsEnabled = false;
             Date2.IsEnabled = false;
 
-            TBPrice_Copy.Foreground = System.Windows.Media.Brushes.Gray;
+            TBPromotionPeriod.Foreground = System.Windows.Media.Brushes.Gray;
             TBUnit.Foreground = System.Windows.Media.Brushes.Gray;
             TBPrice.Foreground = System.Windows.Media.Brushes.Gray;
         }
 
-        void CPromationEnable_Checked(object sender, RoutedEventArgs e)
+        void CPromotionEnable_Checked(object sender, RoutedEventArgs e)
         {
             CUnit.IsEnabled = true;
             TBoxPrice.IsEnabled = true;
             Date1.IsEnabled = true;
             Date2.IsEnabled = true;
 
-            TBPrice_Copy.Foreground = System.Windows.Media.Brushes.Black;
+            TBPromotionPeriod.Foreground = System.Windows.Media.Brushes.Black;
             TBUnit.Foreground = System.Windows.Media.Brushes.Black;
             TBPrice.Foreground = System.Windows.Media.Brushes.Black;
         }
@@ -492,12 +492,12 @@ namespace StoreDemo
 
             // The dates, price and unit are validated and written only while the promotion is on.
             // When it is off, the stored values are kept as they were.
-            if (CPromationEnable.IsChecked == true)
+            if (CPromotionEnable.IsChecked == true)
             {
                 bool flag = false;
 
                 TBPrice.Foreground = System.Windows.Media.Brushes.Black;
-                TBPrice_Copy.Foreground = System.Windows.Media.Brushes.Black;
+                TBPromotionPeriod.Foreground = System.Windows.Media.Brushes.Black;
 
                 try
                 {
@@ -509,7 +509,7 @@ namespace StoreDemo
                 }
                 catch (System.Exception)
                 {
-                    TBPrice_Copy.Foreground = System.Windows.Media.Brushes.Red;
+                    TBPromotionPeriod.Foreground = System.Windows.Media.Brushes.Red;
                     flag = true;
                 }
                 if(TBoxPrice.Text.Trim().Equals(""))
@@ -551,11 +551,11 @@ namespace StoreDemo
 
             // The title, text and model are saved whether or not the promotion is on. Only the
             // validation above can stop this.
-            StoreDemo.XMLControler.writeXML(XmlPath,NodeName,"promotion_title",TBoxPromation_Title.Text);
-            StoreDemo.XMLControler.writeXML(XmlPath, NodeName, "promotion", TBoxPromation.Text);
+            StoreDemo.XMLControler.writeXML(XmlPath,NodeName,"promotion_title",TBoxPromotion_Title.Text);
+            StoreDemo.XMLControler.writeXML(XmlPath, NodeName, "promotion", TBoxPromotion.Text);
             StoreDemo.XMLControler.writeXML(XmlPath, NodeName, "model", TBoxModel_Name.Text);
              
-            if (CPromationEnable.IsChecked == true)
+            if (CPromotionEnable.IsChecked == true)
             {
                 StoreDemo.XMLControler.writeXML(XmlPath,NodeName,"ispromotion","yes");
             }
