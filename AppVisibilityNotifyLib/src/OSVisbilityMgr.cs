@@ -124,11 +124,10 @@ namespace AppVisibilityNotifyLib
                 // right away.
                 notifyHandle_ = new AutoResetEvent(false);
                 threadQuit_ = false;
-                Thread t = new Thread(new ThreadStart(thread_input));
-                _thread = t;
+                _thread = new Thread(new ThreadStart(thread_input));
                 // Background thread, so a loop still waiting on the event does not keep the
                 // process alive.
-                t.IsBackground = true;
+                _thread.IsBackground = true;
                 _thread.Start();
             }
             catch (System.Exception ValueException)

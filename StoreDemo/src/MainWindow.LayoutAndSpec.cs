@@ -305,7 +305,7 @@ namespace StoreDemo
                 SpecPromotion.Text = XMLControler.readXML(XmlPath, NodeName, "s_year") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_month") + "/" + XMLControler.readXML(XmlPath, NodeName, "s_day") + " ~ " + XMLControler.readXML(XmlPath, NodeName, "e_year")+"/"+XMLControler.readXML(XmlPath, NodeName, "e_month")+"/"+XMLControler.readXML(XmlPath, NodeName, "e_day");
 
                 // Price == "" set promotion
-                if (XMLControler.readXML(XmlPath, NodeName, "price").ToString().Trim().Equals(""))
+                if (XMLControler.readXML(XmlPath, NodeName, "price").Trim().Equals(""))
                 {
                     TSPrice.Text = "";
                     ISUnit.Visibility = System.Windows.Visibility.Hidden;
@@ -511,10 +511,10 @@ namespace StoreDemo
 
             try
             {
-                foreach (var drivetmp in AllDrive)
+                foreach (var drive in AllDrive)
                 {
-                    if (drivetmp.IsReady == true)
-                        driveSize += (double)drivetmp.TotalSize;
+                    if (drive.IsReady == true)
+                        driveSize += drive.TotalSize;
                 }
                 // The total is given in whole GiB, using a 1024 base, and truncated rather than
                 // rounded. Drives that are not ready, such as an empty optical drive, are skipped.

@@ -35,7 +35,7 @@ namespace StoreDemo {
                             + XMLControler.readXML(XmlPath, NodeName, "e_month") + "/" + XMLControler.readXML(XmlPath, NodeName, "e_day");
 
                 // An empty or blank price hides both the price text and the currency image.
-                if (XMLControler.readXML(XmlPath, NodeName, "price").ToString().Trim().Equals(""))
+                if (XMLControler.readXML(XmlPath, NodeName, "price").Trim().Equals(""))
                 {
                     TPPrice.Text = "";
                     ITUnit.Visibility = System.Windows.Visibility.Hidden;
@@ -383,7 +383,7 @@ namespace StoreDemo {
         /// <summary>
         /// At the first item a backward swipe gives a bounce rather than a move. The strip moves
         /// right by speedf / 4 for 6 ticks, then LimitDirect flips to 1 and it moves back the same
-        /// 6 steps, so it ends where it started. With speedf 20 that is 5 px per tick, 30 px out
+        /// 6 steps, so it ends where it started. With speedf 40 that is 10 px per tick, 60 px out
         /// and back.
         /// </summary>
         private void Video_LastLimitTimer_Tick(object sender, EventArgs e)

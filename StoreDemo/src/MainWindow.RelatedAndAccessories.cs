@@ -142,10 +142,10 @@ namespace StoreDemo
 				RelatedGridButtons[i].Width = 24 * sw;
 				RelatedGridButtons[i].Height = 24 * sw;
 				RelatedGridButtons[i].Style = FindResource("nullButton") as Style;
-				ImageBrush temp = new ImageBrush();
-				temp.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Resources/Images/dot_normal.png", UriKind.Absolute));
-				temp.Stretch = Stretch.Fill;
-				RelatedGridButtons[i].Background = temp;
+				ImageBrush dot = new ImageBrush();
+				dot.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Resources/Images/dot_normal.png", UriKind.Absolute));
+				dot.Stretch = Stretch.Fill;
+				RelatedGridButtons[i].Background = dot;
 				// Each dot is 44 scaled units right of the one before it, at a fixed height of 720
 				// scaled by sh.
 				RelatedGridButtons[i].Margin = new Thickness(sta + (i * (24 + 20) * sw), 720 * sh, 0, 0);
@@ -192,14 +192,14 @@ namespace StoreDemo
 			{
 				this.scaleTimer = new DispatcherTimer();
 				this.scaleTimer.Tick += new System.EventHandler(RelatedGrid_ButtonMoveLastTimer_Tick);
-				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+				this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 				this.scaleTimer.Start();
 			}
 			else if (this.movecount > 0)
 			{
 				this.scaleTimer = new DispatcherTimer();
 				this.scaleTimer.Tick += new System.EventHandler(RelatedGrid_ButtonMoveNextTimer_Tick);
-				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+				this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 				this.scaleTimer.Start();
 			}
 			else
@@ -275,7 +275,7 @@ namespace StoreDemo
 						this.LimitDirect = 0;
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(Related_NextLimitTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						// Clearing the press flag means one drag produces at most one page change
@@ -302,7 +302,7 @@ namespace StoreDemo
 						}
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(RelatedGridImages_NextTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						this.isclicking = false;
@@ -327,7 +327,7 @@ namespace StoreDemo
 						this.LimitDirect = 0;
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(Related_LastLimitTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						this.isclicking = false;
@@ -350,7 +350,7 @@ namespace StoreDemo
 						}
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(RelatedGridImages_LastTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						this.isclicking = false;
@@ -575,10 +575,10 @@ namespace StoreDemo
 				AccessoriesButtons[i].Width = 24 * sw;
 				AccessoriesButtons[i].Height = 24 * sw;
 				AccessoriesButtons[i].Style = FindResource("nullButton") as Style;
-				ImageBrush temp = new ImageBrush();
-				temp.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Resources/Images/dot_normal.png", UriKind.Absolute));
-				temp.Stretch = Stretch.Fill;
-				AccessoriesButtons[i].Background = temp;
+				ImageBrush dot = new ImageBrush();
+				dot.ImageSource = new BitmapImage(new Uri("pack://application:,,,/Resources/Images/dot_normal.png", UriKind.Absolute));
+				dot.Stretch = Stretch.Fill;
+				AccessoriesButtons[i].Background = dot;
 				AccessoriesButtons[i].Margin = new Thickness(sta + (i * (24 + 20) * sw), 720 * sh, 0, 0);
 				AccessoriesButtons[i].Click += AccessoriesButtons_Click;
 				AccessoriesGrid.Children.Add(AccessoriesButtons[i]);
@@ -614,14 +614,14 @@ namespace StoreDemo
 			{
 				this.scaleTimer = new DispatcherTimer();
 				this.scaleTimer.Tick += new System.EventHandler(Accessories_ButtonMoveLastTimer_Tick);
-				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+				this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 				this.scaleTimer.Start();
 			}
 			else if (this.movecount > 0)
 			{
 				this.scaleTimer = new DispatcherTimer();
 				this.scaleTimer.Tick += new System.EventHandler(Accessories_ButtonMoveNextTimer_Tick);
-				this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+				this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 				this.scaleTimer.Start();
 			}
 			else
@@ -684,7 +684,7 @@ namespace StoreDemo
 						this.LimitDirect = 0;
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(Accessories_NextLimitTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						this.isclicking = false;
@@ -707,7 +707,7 @@ namespace StoreDemo
 						}
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(AccessoriesImages_NextTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						this.isclicking = false;
@@ -730,7 +730,7 @@ namespace StoreDemo
 						this.LimitDirect = 0;
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(Accessories_LastLimitTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						this.isclicking = false;
@@ -753,7 +753,7 @@ namespace StoreDemo
 						}
 						this.scaleTimer = new DispatcherTimer();
 						this.scaleTimer.Tick += new System.EventHandler(AccessoriesImages_LastTimer_Tick);
-						this.scaleTimer.Interval = TimeSpan.FromMilliseconds((double)this.scaleSpeed);
+						this.scaleTimer.Interval = TimeSpan.FromMilliseconds(this.scaleSpeed);
 						this.scaleTimer.Start();
 
 						this.isclicking = false;

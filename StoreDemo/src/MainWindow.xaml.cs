@@ -760,7 +760,6 @@ namespace StoreDemo
                     p.StartInfo.Arguments = "listclass display";
                     p.Start();
                     StreamReader sr = p.StandardOutput;
-                    int i = 0;
                     string line = "";
                     while (!sr.EndOfStream)
                     {
@@ -784,10 +783,6 @@ namespace StoreDemo
                                 GPUs = GPUs + ", " + line.Split(':')[1];
                             }
                         }
-
-
-
-                        i++;
                     }
                     sr.Close();
                     p.Close();
@@ -814,7 +809,7 @@ namespace StoreDemo
                     ManagementObject os = new ManagementObjectSearcher("select * from Win32_OperatingSystem").Get().Cast<ManagementObject>().First();
                     sw.WriteLine("Operating System: " + ((string)os["Caption"]).Trim());
                     ManagementObject processor = new ManagementObjectSearcher("select * from Win32_Processor").Get().Cast<ManagementObject>().First();
-                    sw.WriteLine("Processor: " + (string)processor["Name"]);
+                    sw.WriteLine("Processor: " + processor["Name"]);
 
 
                     ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");

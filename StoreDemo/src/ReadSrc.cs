@@ -35,8 +35,7 @@ namespace StoreDemo
                 int ans2 = TimeSpan.Compare(_endTime.TimeOfDay, wantCheck);
                 // Start is inclusive and end is exclusive. For example, a cue 00:00:01,000 -->
                 // 00:00:04,000 matches from 1.000 s through 3.999 s.
-                bool isBetween = (ans1 == -1 || ans1 == 0) && (ans2 == 1);
-                return isBetween;
+                return (ans1 == -1 || ans1 == 0) && (ans2 == 1);
             }
         }
 
@@ -87,7 +86,6 @@ namespace StoreDemo
                     _list.Add(timeSpanGap, text);
                 }
             }
-            GetSubTitle(new TimeSpan(0, 3, 3));
         }
 
         public string getFilePath()
@@ -128,7 +126,6 @@ namespace StoreDemo
                     _list.Add(timeSpanGap, text);
                 }
             }
-            GetSubTitle(new TimeSpan(0, 3, 3));
 
         }
 
@@ -136,8 +133,7 @@ namespace StoreDemo
         {
             // Always the system default code page. The StreamReader constructor used by the
             // callers still switches encoding when the file starts with a byte order mark.
-            Encoding result = Encoding.Default;
-            return result;
+            return Encoding.Default;
         }
 
         /// <summary>

@@ -43,10 +43,9 @@ namespace StoreDemo
         {
             if (strMsg == null)
                 return;
-            IntPtr target;
             // Matches by window title only, since the class is null. If no window is found,
             // nothing is sent.
-            target = FindWindow(null, windowName);
+            IntPtr target = FindWindow(null, windowName);
             if (target == IntPtr.Zero)
                 return;
             CopyDataStruct myCopyDataStruct;
@@ -55,7 +54,7 @@ namespace StoreDemo
             // The byte count is the ANSI length plus one for the terminating null the LPStr
             // marshaller appends, so "abc" gives 4.
             myCopyDataStruct.cbData = System.Text.Encoding.Default.GetBytes(strMsg).Length + 1;
-            int result = SendMessage(target, WM_COPYDATA, 0, ref myCopyDataStruct);
+            SendMessage(target, WM_COPYDATA, 0, ref myCopyDataStruct);
         }
     }
 }

@@ -22,9 +22,9 @@ namespace StoreDemo
                 ui.Height = 1;
             ui.Width = ui.Width * sw;
             ui.Margin = new Thickness(ui.Margin.Left * sw, ui.Margin.Top * sh, ui.Margin.Right * sw, ui.Margin.Bottom * sh);
-            var temp = ui as System.Windows.Controls.Control;
-            if (temp != null)
-                temp.FontSize *= fh;
+            var control = ui as System.Windows.Controls.Control;
+            if (control != null)
+                control.FontSize *= fh;
         }
         public static void setUIElement(Window ui)
         {
