@@ -12,7 +12,7 @@ namespace StoreDemo {
     /// <summary>
     /// MainWindow
     /// </summary>
-    public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector
+    public partial class MainWindow : Window
     {
         private void Image2_Click()
         {

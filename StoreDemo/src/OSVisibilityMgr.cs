@@ -45,13 +45,13 @@ namespace StoreDemo
                 return true;
             }
 
-            bool bErrorResult = false;
+            bool bSuccess = false;
 
             try
             {
                 // The notifier sets both flags to the state at creation, so the properties are
                 // valid before the first change.
-                bErrorResult = OSVisibilityNotifier.CreateOSVisibilityNotifier(out this._metroAppOnScreen, out this._startmenuOnScreen, out this._notifier);
+                bSuccess = OSVisibilityNotifier.CreateOSVisibilityNotifier(out this._metroAppOnScreen, out this._startmenuOnScreen, out this._notifier);
 
                 this._notifier.AppVisibilityOnMonitorChanged     += delegate(bool x) 
                 {
@@ -90,7 +90,7 @@ namespace StoreDemo
                 throw ex;
             }
 
-            return bErrorResult;
+            return bSuccess;
         }
 
         // ■ Notification 객체 여부

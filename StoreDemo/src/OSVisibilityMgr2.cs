@@ -44,13 +44,13 @@ namespace StoreDemo
                 return true;
             }
 
-            bool bErrorResult = false;
+            bool bSuccess = false;
 
             try
             {
                 // The notifier sets both flags to the current state, so the properties are valid
                 // before any change arrives.
-                bErrorResult = OSVisibilityNotifier.CreateOSVisibilityNotifier(out this._metroAppOnScreen, out this._startmenuOnScreen, out this._notifier);
+                bSuccess = OSVisibilityNotifier.CreateOSVisibilityNotifier(out this._metroAppOnScreen, out this._startmenuOnScreen, out this._notifier);
 
                 // The event is raised synchronously on the thread that calls this handler, once
                 // per flag change, so subscribers finish before the handler returns.
@@ -115,7 +115,7 @@ namespace StoreDemo
             {
                 throw ex;
             }
-            return bErrorResult;
+            return bSuccess;
         }
 
         // ■ Notification 객체 여부

@@ -97,16 +97,16 @@ namespace StoreDemo
         /// Starts the process and returns at once. The exit code is never read, and start failures
         /// are swallowed.
         /// </summary>
-        public static void RunProcess(string fileName, string obj)
+        public static void RunProcess(string fileName, string arguments)
         {
             try
             {
                 System.Diagnostics.Process P = new System.Diagnostics.Process();
                 // Prepare the process to run
-                ProcessStartInfo setActiveScheme = new ProcessStartInfo()
+                ProcessStartInfo startInfo = new ProcessStartInfo()
                 {
                     // Enter in the command line arguments, everything you would enter after the executable name itself
-                    Arguments = obj,
+                    Arguments = arguments,
                     // Enter the executable to run, including the complete path
                     FileName = fileName,
                     // Do you want to show a console window?
@@ -114,7 +114,7 @@ namespace StoreDemo
                     RedirectStandardOutput = false,
                     UseShellExecute = false,
                 };
-                P.StartInfo = setActiveScheme;
+                P.StartInfo = startInfo;
                 // Run the external process
                 P.Start();
                 // Releases only this side's handle; the process runs on.
