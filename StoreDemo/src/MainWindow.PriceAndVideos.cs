@@ -624,13 +624,13 @@ namespace StoreDemo {
             // subtitle text is left unchanged.
             if (File.Exists(ProgramDataPath + "/data/srt/" + (GVCurrent + 1) + "/" + language + ".srt"))
             {
-                playSrt = new ReadSrc();
+                playSrt = new ReadSrt();
                 playSrt.setFilePath(ProgramDataPath + "/data/srt/" + (GVCurrent + 1) + "/" + language + ".srt");
-                playSrt = new ReadSrc(ProgramDataPath + "/data/srt/" + (GVCurrent + 1) + "/" + language + ".srt");
+                playSrt = new ReadSrt(ProgramDataPath + "/data/srt/" + (GVCurrent + 1) + "/" + language + ".srt");
             }
             else if (File.Exists(ProgramDataPath + "/data/srt/" + (GVCurrent + 1) + "/en-us.srt"))
             {
-                playSrt = new ReadSrc();
+                playSrt = new ReadSrt();
                 playSrt.setFilePath(ProgramDataPath + "/data/srt/" + (GVCurrent + 1) + "/en-us.srt");
             }
             else
@@ -657,13 +657,13 @@ namespace StoreDemo {
         {
             int count=1;
             string str;
-            using (System.IO.StreamReader srcreader = new System.IO.StreamReader(@".\inf-silver.linings.playbook-720p.eng.srt"))
+            using (System.IO.StreamReader srtReader = new System.IO.StreamReader(@".\inf-silver.linings.playbook-720p.eng.srt"))
             {
-                while ((str=srcreader.ReadLine())!=null)
+                while ((str=srtReader.ReadLine())!=null)
                 {
                     if (str.Trim().Equals(count.ToString()))
                     {
-                        string[] Substr = srcreader.ReadLine().Replace("-->", "*").Split('*');
+                        string[] Substr = srtReader.ReadLine().Replace("-->", "*").Split('*');
                         timeS1.Add(default(TimeSpan));
                         count++;
                     }

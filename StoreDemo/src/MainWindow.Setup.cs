@@ -99,7 +99,7 @@ namespace StoreDemo
         private double[] setImageLeft = new double[4];
         private double[] setImageTop = new double[4];
 
-        private ReadSrc playSrt;
+        private ReadSrt playSrt;
         private System.Windows.Forms.NotifyIcon noty;
         private OSVisbilityMgr osVisbilityMgr;
         #endregion

@@ -81,27 +81,27 @@ namespace StoreDemo
                 } 
 
 
-                StackPanel TemSP = new StackPanel();
-                TemSP.Orientation = Orientation.Horizontal;
-                TemSP.Width = 20 * sh;
-                TemSP.Height = 20 * sh;
-                Image TIM = new Image();
-                TIM.Width = 20 * sh;
-                TIM.Height = 20 * sh;
-                TIM.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri("pack://application:,,,/StoreDemo;component/Resources/Images/T2.PNG"));
-                TemSP.Children.Add(TIM);
+                StackPanel unitImagePanel = new StackPanel();
+                unitImagePanel.Orientation = Orientation.Horizontal;
+                unitImagePanel.Width = 20 * sh;
+                unitImagePanel.Height = 20 * sh;
+                Image unitImage = new Image();
+                unitImage.Width = 20 * sh;
+                unitImage.Height = 20 * sh;
+                unitImage.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri("pack://application:,,,/StoreDemo;component/Resources/Images/T2.PNG"));
+                unitImagePanel.Children.Add(unitImage);
 
                 // This image item must stay the last entry of CUnit. The load code here and the
                 // save code in BOk_Click both find it as Items.Count - 1.
-                CUnit.Items.Add(TemSP);
+                CUnit.Items.Add(unitImagePanel);
 
 
-                string Tem_unit = StoreDemo.XMLControler.readXML(XmlPath,NodeName,"unit");
+                string storedUnit = StoreDemo.XMLControler.readXML(XmlPath,NodeName,"unit");
                 
                 // The last unit item is the image panel added above, so a stored unit of "TRY"
                 // selects it by position rather than by text. BOk_Click writes "TRY" whenever that
                 // last item is selected, so the two places must stay in step.
-                if (Tem_unit.Equals("TRY"))
+                if (storedUnit.Equals("TRY"))
                 {
                     CUnit.SelectedIndex = CUnit.Items.Count - 1;
                 }
@@ -112,7 +112,7 @@ namespace StoreDemo
                         // Text units are plain strings, so ToString() matches them by their
                         // trimmed text. A stored unit that matches no item leaves the selection
                         // unchanged.
-                        if(CUnit.Items[i].ToString().Equals(Tem_unit))
+                        if(CUnit.Items[i].ToString().Equals(storedUnit))
                         {
                             CUnit.SelectedIndex = i;
                             break;
@@ -122,7 +122,7 @@ namespace StoreDemo
 
                 // An empty stored unit, or one that matches no item, falls back to the first item.
                 // This runs after the search above and overrides any match it made.
-                if (Tem_unit.Equals("") || Tem_unit == null || CUnit.SelectedIndex == -1)
+                if (storedUnit.Equals("") || storedUnit == null || CUnit.SelectedIndex == -1)
                 {
                     CUnit.SelectedIndex = 0;
                 }

@@ -9,7 +9,7 @@ using System.Globalization;
 
 namespace StoreDemo
 {
-    class ReadSrc
+    class ReadSrt
     {
 
         /// <summary>
@@ -51,8 +51,8 @@ namespace StoreDemo
         /// is not matched. ECMAScript keeps \d to ASCII digits.
         /// </summary>
         private Regex unit = new Regex(@"(?<sequence>\d+)\r\n(?<start>\d{2}\:\d{2}\:\d{2},\d{3}) --\> (?<end>\d{2}\:\d{2}\:\d{2},\d{3})\r\n(?<text>[\s\S]*?\r\n\r\n)", RegexOptions.Compiled | RegexOptions.ECMAScript);
-        public ReadSrc() { }
-        public ReadSrc(string filePath)
+        public ReadSrt() { }
+        public ReadSrt(string filePath)
         {
             _filePath = filePath;
 
@@ -129,7 +129,7 @@ namespace StoreDemo
 
         }
 
-        public Encoding GetFileEncoding(string srcFile)
+        public Encoding GetFileEncoding(string srtFile)
         {
             // Always the system default code page. The StreamReader constructor used by the
             // callers still switches encoding when the file starts with a byte order mark.

@@ -4,9 +4,9 @@ using Xunit;
 
 namespace StoreDemo.Tests
 {
-    // ReadSrc keeps its cues in a static list.
+    // ReadSrt keeps its cues in a static list.
     [Collection("global state")]
-    public class ReadSrcTests
+    public class ReadSrtTests
     {
         private static string Subtitles(string text)
         {
@@ -18,7 +18,7 @@ namespace StoreDemo.Tests
         [Fact]
         public void The_cue_that_covers_a_position_is_shown_and_none_outside_any_cue()
         {
-            var srt = new ReadSrc();
+            var srt = new ReadSrt();
             srt.setFilePath(Subtitles("1\n00:00:01,000 --> 00:00:04,000\nHello\nthere\n\n2\n00:00:05,500 --> 00:00:06,000\nBye\n\n"));
             Assert.Null(srt.GetSubTitle(TimeSpan.FromMilliseconds(999)));
             Assert.Equal("Hellothere", srt.GetSubTitle(TimeSpan.FromSeconds(1)));
@@ -31,7 +31,7 @@ namespace StoreDemo.Tests
         [Fact]
         public void Loading_another_file_replaces_the_cues()
         {
-            var srt = new ReadSrc();
+            var srt = new ReadSrt();
             srt.setFilePath(Subtitles("1\n00:00:01,000 --> 00:00:02,000\nFirst\n\n"));
             srt.setFilePath(Subtitles("1\n00:00:03,000 --> 00:00:04,000\nSecond\n\n"));
             Assert.Null(srt.GetSubTitle(TimeSpan.FromMilliseconds(1500)));
